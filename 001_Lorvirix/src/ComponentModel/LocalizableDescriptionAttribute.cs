@@ -1,0 +1,15 @@
+using System;
+using Lorvirix.Globalization;
+
+namespace Lorvirix.ComponentModel
+{
+    /// <summary>
+    /// Localized on every read of Description, so a change of culture takes effect without
+    /// recreating the attribute.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.All)]
+    public class LocalizableDescriptionAttribute : global::System.ComponentModel.DescriptionAttribute
+    {
+        public override string Description => LocalizationManager.Localize(base.Description);
+    }
+}

@@ -1,0 +1,46 @@
+namespace Lorvirix.Configuration
+{
+    using System.Collections.ObjectModel;
+
+    /// <summary>
+    /// Pairs a property with its current value so the value can be compared with the property's
+    /// default.
+    /// </summary>
+    public class RegistryPropertyValue
+    {
+        private RegistryProperty property;
+        private object value;
+
+        public RegistryPropertyValue(RegistryProperty property, object value)
+        {
+            Guard.DenyNull(property);
+
+            this.property = property;
+            this.value = value;
+        }
+
+        /// <summary>
+        /// Reference comparison on object: boxed value types equal to the default still count as
+        /// not default.
+        /// </summary>
+        public bool IsDefault { get { return this.property.DefaultValue == this.value; } }
+
+        public RegistryProperty Property { get { return this.property; } }
+
+        public object Value { get { return this.value; } set { this.value = value; } }
+    }
+
+    /// <summary>
+    /// Keyed by the property itself, so one value per property; adding a second raises an
+    /// exception.
+    /// </summary>
+    public class RegistryPropertyValueCollection : KeyedCollection<RegistryProperty, RegistryPropertyValue>
+    {
+        protected override RegistryProperty GetKeyForItem(RegistryPropertyValue item)
+        {
+            Guard.DenyNull(item);
+
+            return item.Property;
+        }
+    }
+}

@@ -1,0 +1,111 @@
+namespace Lorvirix.Diagnostics.Logging
+{
+    using System.IO;
+    using System.Text;
+
+    /// <summary>
+    /// Base writer: filters by verbosity, initialises lazily on first accepted entry and formats
+    /// the entry tree.
+    /// </summary>
+    public abstract class LogWriter : ILogWriter
+    {
+        private bool isEnabled;
+        private bool isInitialized;
+        private Verbosity verbosity;
+
+        protected LogWriter()
+        {
+            this.isEnabled = true;
+        }
+
+        public bool IsEnabled { get { return this.isEnabled; } set { this.isEnabled = value; } }
+
+        public Verbosity Verbosity { get { return this.verbosity; } set { this.verbosity = value; } }
+
+        public void Initialize()
+        {
+            if (this.isInitialized == false)
+            {
+                this.InitializeCore();
+                this.isInitialized = true;
+            }
+        }
+
+        public void Write(LogEntry entry)
+        {
+            // Works on the numeric order of types: an entry is written when its type is at or
+            // above Verbosity.
+            if (this.isEnabled && (int)this.verbosity <= (int)entry.Type)
+            {
+                this.Initialize();
+                this.WriteCore(entry);
+            }
+        }
+
+        protected string BuildText(LogEntry entry)
+        {
+            StringBuilder builder = new StringBuilder();
+
+            if (entry != null)
+                this.WriteText(builder, entry, 1);
+
+            return builder.ToString();
+        }
+
+        protected virtual void InitializeCore()
+        {
+        }
+
+        protected void WriteText(StringBuilder text, LogEntry entry, int identLevel = 1)
+        {
+            string ident = string.Empty.PadRight(identLevel * 2);
+            // Text is a composite format string; literal braces in a message without arguments
+            // still need doubling.
+            text.AppendFormat(ident + entry.Text, entry.Arguments);
+            text.AppendLine();
+
+            // Values indent by three spaces per level against two for the text, for example 3
+            // against 2 at level 1.
+            ident = ident.PadRight(identLevel * 3);
+
+            foreach (var value in entry.Values)
+            {
+                string text2 = System.Convert.ToString(value.Value);
+
+                // Single-line values stay inline; multi-line ones, such as stack traces, get one
+                // indented line each.
+                if (text2.IndexOf(System.Environment.NewLine) == -1)
+                {
+                    text.AppendLine(ident + "{ " + value.Name + " = " + text2 + " }");
+                }
+                else
+                {
+                    text.AppendLine(ident + "{ " + value.Name + " = ");
+
+                    using (StringReader reader = new StringReader(text2))
+                    {
+                        string line = reader.ReadLine();
+
+                        // A do-while so the first line is written even though it was read before
+                        // the loop.
+                        do
+                        {
+                            text.AppendLine(ident + line);
+                            line = reader.ReadLine();
+                        } while (line != null);
+                    }
+
+                    text.AppendLine(ident + " }");
+                }
+            }
+
+            // Children are written after their own values, one level deeper.
+            foreach (var innerEntry in entry.Entries)
+            {
+                this.WriteText(text, innerEntry, identLevel + 1);
+            }
+        }
+
+        protected abstract void WriteCore(LogEntry entry);
+    }
+}

@@ -1,0 +1,340 @@
+namespace Lorvirix
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using System.IO;
+    using System.Reflection;
+    using System.Threading;
+    using Lorvirix.Reflection;
+
+    /// <summary>
+    /// Base for a desktop tool. The first instance created becomes the root that the static product
+    /// properties read from, and each managed thread may hold at most one instance.
+    /// </summary>
+    public abstract class LorvirixApplication : ILorvirixApplication
+    {
+        /// <summary>
+        /// Keyed by managed thread id. Access is unsynchronised, and entries are never removed, so
+        /// a thread can construct only one instance for the life of the process.
+        /// </summary>
+        private static Dictionary<Int32, LorvirixApplication> instances = new Dictionary<Int32, LorvirixApplication>();
+        private static LorvirixApplication root;
+        private AssemblyInfo assemblyInfo;
+        private EventLog eventLog;
+
+        protected LorvirixApplication()
+        {
+            // Only the first instance ever becomes root. Later instances on other threads never
+            // replace it, even when their product data differs.
+            if (LorvirixApplication.root == null)
+            {
+                LorvirixApplication.root = this;
+            }
+
+            Int32 threadId = Thread.CurrentThread.ManagedThreadId;
+
+            // A second instance on the same thread throws here. Root has already been assigned by
+            // this point, so a failed first construction still leaves root set.
+            if (LorvirixApplication.instances.ContainsKey(threadId))
+            {
+                throw new InvalidOperationException();
+            }
+
+            LorvirixApplication.instances.Add(threadId, this);
+            // GetEntryAssembly is null when the process was not started from a managed executable,
+            // for example in some hosted or test runners. The calling assembly is then used
+            // instead.
+            Assembly assembly = Assembly.GetEntryAssembly();
+
+            if (assembly == null)
+            {
+                assembly = Assembly.GetCallingAssembly();
+            }
+
+            if (assembly != null)
+            {
+                this.assemblyInfo = new AssemblyInfo(assembly);
+            }
+        }
+
+        public static String Company
+        {
+            get
+            {
+                // The static product properties all read from root rather than Current, so they
+                // return the first application's values on every thread.
+                LorvirixApplication current = LorvirixApplication.root;
+
+                if (current == null)
+                {
+                    return null;
+                }
+
+                return current.ProductCompany;
+            }
+        }
+
+        public static LorvirixApplication Current
+        {
+            get
+            {
+                Int32 threadId = Thread.CurrentThread.ManagedThreadId;
+
+                if (LorvirixApplication.instances.ContainsKey(threadId))
+                {
+                    return LorvirixApplication.instances[threadId];
+                }
+
+                return null;
+            }
+        }
+
+        public static Object Icon
+        {
+            get
+            {
+                LorvirixApplication current = LorvirixApplication.root;
+
+                if (current == null)
+                {
+                    return null;
+                }
+
+                return current.ProductIcon;
+            }
+        }
+
+        public static ILicense License
+        {
+            get
+            {
+                LorvirixApplication current = LorvirixApplication.root;
+
+                if (current == null)
+                {
+                    return null;
+                }
+
+                return current.ProductLicense;
+            }
+        }
+
+        public static String Name
+        {
+            get
+            {
+                LorvirixApplication current = LorvirixApplication.root;
+
+                if (current == null)
+                {
+                    return null;
+                }
+
+                return current.ProductName;
+            }
+        }
+
+        /// <summary>
+        /// Prefers the overridable ExecutablePath. It falls back to the assembly CodeBase only when
+        /// that path is null or blank.
+        /// </summary>
+        public static String Path
+        {
+            get
+            {
+                String executablePath = null;
+                LorvirixApplication current = LorvirixApplication.root;
+
+                if (current != null)
+                {
+                    executablePath = StringHelper.TrimToNull(current.ExecutablePath);
+
+                    if (executablePath == null)
+                    {
+                        if (current.assemblyInfo != null)
+                        {
+                            // CodeBase is a URI string rather than a plain file path, and it is
+                            // passed to GetFullPath as it stands.
+                            executablePath = System.IO.Path.GetFullPath(current.assemblyInfo.Assembly.CodeBase);
+                        }
+                    }
+                }
+
+                return executablePath;
+            }
+        }
+
+        public static ProductRetailer Retailer
+        {
+            get
+            {
+                LorvirixApplication current = LorvirixApplication.root;
+
+                if (current == null)
+                {
+                    // With no application constructed yet, this returns the same default that the
+                    // instance property returns.
+                    return Lorvirix.ProductRetailer.Lorvirix;
+                }
+
+                return current.ProductRetailer;
+            }
+        }
+
+        public static LorvirixApplication Root
+        {
+            get
+            {
+                return LorvirixApplication.root;
+            }
+        }
+
+        public static Version Version
+        {
+            get
+            {
+                LorvirixApplication current = LorvirixApplication.root;
+
+                if (current == null)
+                {
+                    return null;
+                }
+
+                return current.ProductVersion;
+            }
+        }
+
+        /// <summary>
+        /// The log is created lazily, and only once a non-blank product name exists. Until then
+        /// this returns null, and it is retried on each call.
+        /// </summary>
+        public EventLog EventLog
+        {
+            get
+            {
+                String productName = StringHelper.TrimToNull(this.ProductName);
+
+                if (this.eventLog == null)
+                {
+                    if (productName != null)
+                    {
+                        this.eventLog = new EventLog();
+                        this.eventLog.Log = "Application";
+                        this.eventLog.Source = productName;
+                    }
+                }
+
+                return this.eventLog;
+            }
+        }
+
+        public virtual String ExecutablePath
+        {
+            get
+            {
+                return Process.GetCurrentProcess().MainModule.FileName;
+            }
+        }
+
+        public virtual String ProductCompany
+        {
+            get
+            {
+                if (this.assemblyInfo == null)
+                {
+                    return null;
+                }
+
+                return this.assemblyInfo.Company;
+            }
+        }
+
+        public virtual Object ProductIcon
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        public virtual ILicense ProductLicense
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        public virtual String ProductName
+        {
+            get
+            {
+                if (this.assemblyInfo == null)
+                {
+                    return null;
+                }
+
+                return this.assemblyInfo.Product;
+            }
+        }
+
+        public virtual ProductRetailer ProductRetailer
+        {
+            get
+            {
+                return Lorvirix.ProductRetailer.Lorvirix;
+            }
+        }
+
+        public virtual Version ProductVersion
+        {
+            get
+            {
+                if (this.assemblyInfo == null)
+                {
+                    return null;
+                }
+
+                return this.assemblyInfo.FileVersion;
+            }
+        }
+
+        public static Process Start(params String[] arguments)
+        {
+            // The process module path is used when no root exists or Path yields null.
+            String path = LorvirixApplication.Path ?? Process.GetCurrentProcess().MainModule.FileName;
+            // Arguments are joined with single spaces and no quoting, so an argument that contains
+            // spaces splits into several arguments in the new process.
+            return Process.Start(path, String.Join(" ", arguments));
+        }
+
+        public void Exit()
+        {
+            this.ExitCore();
+        }
+
+        public void Run()
+        {
+            this.BeforeRun();
+            // The value returned by RunCore becomes the process exit code. AfterRun is skipped if
+            // RunCore throws.
+            Environment.ExitCode = this.RunCore();
+            this.AfterRun();
+        }
+
+        protected virtual void AfterRun()
+        {
+        }
+
+        protected virtual void BeforeRun()
+        {
+        }
+
+        protected virtual void ExitCore()
+        {
+        }
+
+        protected abstract Int32 RunCore();
+    }
+}
