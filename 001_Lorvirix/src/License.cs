@@ -575,7 +575,7 @@ namespace Lorvirix {
         private ILicenseDataSource GetActiveDataSource() {
             return
                 this.items.Select(item => new { DataSource = item, Dongle = item as LicenseDongle })
-                    .Where(item => item.Dongle == null || item.Dongle.IsPresent)
+                    .Where(item => item.Dongle == null || item.Dongle.IsAvailable)
                     .Select(item => item.DataSource)
                     .FirstOrDefault() ??
                 this.items.Last();

@@ -32,7 +32,7 @@ namespace Lorvirix
             AssemblyResolver.Activate();
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Machine).TypeHandle);
         }
-        private LicenseCode(string productCode, string vendorCode, string publicKey, bool lazy, params string[] alternateProductCodes)
+        public LicenseCode(string productCode, string vendorCode, string publicKey, bool lazy, params string[] alternateProductCodes)
         {
             Guard.DenyNullOrEmpty(productCode, nameof(productCode));
             Guard.DenyNullOrEmpty(vendorCode, nameof(vendorCode));
@@ -1205,7 +1205,7 @@ namespace Lorvirix
             // Joins a fixed registry prefix, the isolated storage path of the native object, and a
             // trailing License key.
             string privateRegistryStoragePath =
-                $"{@"HKEY_Software\Wow6432Node" + "\\"}{isolatedStoragePath}{@"\License"}";
+                $"{@"HKEY_CURRENT_USER\Software\Wow6432Node" + "\\"}{isolatedStoragePath}{@"\License"}";
             return privateRegistryStoragePath;
         }
         private string CreatePublicEvaluationValue(string vendorCode, string productCode)
@@ -1213,7 +1213,7 @@ namespace Lorvirix
             // The format value 3 sets the two low bits in every byte of the key.
             string publicKey = CreateValidationKey(vendorCode, 3);
             string publicEvaluationValue =
-                $"{@"Software\Evaluation" + "\\"}{publicKey}";
+                $"{@"HKEY_CURRENT_USER\Software\Evaluation" + "\\"}{publicKey}";
             return publicEvaluationValue;
         }
         /// <summary>
@@ -1224,7 +1224,7 @@ namespace Lorvirix
         /// </summary>
         private IEnumerable<ILicenseCodeObject> CreateLicenseCodeObjectInstances(string vendorCode, string publicKey)
         {
-            var isolatedStorageLicense = PlatformObject.Create("Lorvirix.SoftwareLicenseCode, Lorvirix.Runtime.Machine",
+            var isolatedStorageLicense = PlatformObject.Create("Lorvirix.Platform.LicenseCodeObject, Lorvirix.Runtime.Machine",
                 2, 0, String.Empty, vendorCode, publicKey);
             if (isolatedStorageLicense.IsSupported == false)
                 throw new NotSupportedException("The license instance is not supported.");
@@ -1232,7 +1232,7 @@ namespace Lorvirix
             // The registry candidate's path depends on the isolated storage instance, so that
             // instance must be created first.
             string privateRegistryStoragePath = CreatePrivateRegistryStoragePath(isolatedStorageLicenseInstance);
-            var registryFileLicense = PlatformObject.Create("Lorvirix.SoftwareLicenseCode, Lorvirix.Runtime.Machine",
+            var registryFileLicense = PlatformObject.Create("Lorvirix.Platform.LicenseCodeObject, Lorvirix.Runtime.Machine",
                 2, 1, privateRegistryStoragePath,
                 vendorCode, publicKey);
             if (registryFileLicense.IsSupported == false)
@@ -1241,7 +1241,7 @@ namespace Lorvirix
             // Uses the productCode field, so this field must already be set when the constructor
             // calls CreateLicenseCodeObject.
             string publicEvaluationValue = CreatePublicEvaluationValue(vendorCode, productCode);
-            var evaluationCodeInstance = PlatformObject.Create("Lorvirix.SoftwareLicenseCode, Lorvirix.Runtime.Machine",
+            var evaluationCodeInstance = PlatformObject.Create("Lorvirix.Platform.LicenseCodeObject, Lorvirix.Runtime.Machine",
                 2, 2,
                 publicEvaluationValue, vendorCode, publicKey);
             if (evaluationCodeInstance.IsSupported == false)

@@ -381,7 +381,7 @@ namespace Lorvirix
         {
             // The platform type is created by name, so the dongle implementation is only needed
             // when this class is used.
-            var platformObject = Platform.PlatformObject.Create("Lorvirix.Platform.Dongle", new object[] { appID, "Lorvirix.Platform" });
+            var platformObject = Platform.PlatformObject.Create("Lorvirix.Platform.LicenseDongleObject, Lorvirix.Runtime.Machine", new object[] { appID, "Lorvirix.Platform" });
             if (!platformObject.IsSupported)
                 throw new NotSupportedException("Dongle support is not present. Make sure you have the correct NuGet installed.");
 

@@ -307,7 +307,7 @@ namespace Lorvirix
             return (Attribute)customAttributes[0];
         }
 
-        public static T GetAttribute<T>(ICustomAttributeProvider provider) where T : Attribute
+        public static T GetAttribute<T>(this ICustomAttributeProvider provider) where T : Attribute
         {
             return GetAttribute<T>(provider, inherit: false);
         }
@@ -356,6 +356,15 @@ namespace Lorvirix
             return
                 (from p in method.GetParameters()
                     select new { p, p.ParameterType }).Select(a => a.ParameterType);
+        }
+
+        /// <summary>
+        /// Binds the method to a delegate of the given type; target is null for a static method.
+        /// </summary>
+        public static TDelegate CreateDelegate<TDelegate>(MethodInfo method, object target) where TDelegate : Delegate
+        {
+            Guard.DenyNull(method, nameof(method));
+            return (TDelegate)Delegate.CreateDelegate(typeof(TDelegate), target, method);
         }
 
         public static bool IsDefined<T>(ICustomAttributeProvider provider)

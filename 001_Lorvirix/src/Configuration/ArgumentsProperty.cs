@@ -79,7 +79,7 @@ namespace Lorvirix.Configuration
          {
             // Aliases keep the order the reflection helper returns; none of the matching depends
             // on that order.
-            this.aliases = attrArgumentAlias.Select(attr => attr.Value).ToArray();
+            this.aliases = attrArgumentAlias.Select(attr => attr.Alias).ToArray();
          }
 
          // ArgumentDescription

@@ -11,6 +11,10 @@ namespace Lorvirix.Configuration
         /// <summary>
         /// Chains to a parameterless constructor declared in another part of this partial class.
         /// </summary>
+        public RegistryValueAttribute()
+        {
+        }
+
         public RegistryValueAttribute(string name) : this()
         {
             this.name = name;

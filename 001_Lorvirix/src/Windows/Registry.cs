@@ -23,13 +23,13 @@ namespace Lorvirix.Windows
         /// </summary>
         static Registry()
         {
-            classesRoot = RegistryKey.FromHive(RegistryHive.ClassesRoot);
-            currentConfig = RegistryKey.FromHive(RegistryHive.CurrentConfig);
-            currentUser = RegistryKey.FromHive(RegistryHive.CurrentUser);
-            dynData = RegistryKey.FromHive(RegistryHive.DynData);
-            localMachine = RegistryKey.FromHive(RegistryHive.LocalMachine);
-            performanceData = RegistryKey.FromHive(RegistryHive.PerformanceData);
-            users = RegistryKey.FromHive(RegistryHive.Users);
+            classesRoot = RegistryKey.OpenBaseKey(RegistryHive.ClassesRoot, Microsoft.Win32.RegistryView.Default);
+            currentConfig = RegistryKey.OpenBaseKey(RegistryHive.CurrentConfig, Microsoft.Win32.RegistryView.Default);
+            currentUser = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, Microsoft.Win32.RegistryView.Default);
+            dynData = RegistryKey.OpenBaseKey(RegistryHive.DynData, Microsoft.Win32.RegistryView.Default);
+            localMachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Default);
+            performanceData = RegistryKey.OpenBaseKey(RegistryHive.PerformanceData, Microsoft.Win32.RegistryView.Default);
+            users = RegistryKey.OpenBaseKey(RegistryHive.Users, Microsoft.Win32.RegistryView.Default);
         }
 
         public static RegistryKey ClassesRoot

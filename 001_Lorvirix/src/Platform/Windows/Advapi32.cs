@@ -247,7 +247,7 @@ namespace Lorvirix.Platform.Windows
 			dataBufferLength = 0;
 			// Passing a null buffer asks only for the type and required size; the return code is 0
 			// even though no data is copied.
-			int code = Win32Api.RegQueryValueEx(handle, valueName, null, ref typeCode, null, ref dataBufferLength);
+			int code = Win32Api.RegQueryValueEx(handle, valueName, null, ref typeCode, (byte[])null, ref dataBufferLength);
 			if (dataBufferLength < 0)
 				dataBufferLength = 0;
 

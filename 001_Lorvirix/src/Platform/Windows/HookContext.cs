@@ -73,5 +73,10 @@ namespace Lorvirix.Platform.Windows
 		{
 			this.Close();
 		}
+		private IntPtr OnHook(int code, IntPtr wParam, IntPtr lParam)
+		{
+			this.callback?.Invoke(code, wParam, lParam);
+			return Win32Api.CallNextHookEx(this.handle, code, wParam, lParam);
+		}
 	}
 }

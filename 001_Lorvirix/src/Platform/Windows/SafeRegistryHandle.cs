@@ -33,9 +33,8 @@ namespace Lorvirix.Platform.Windows
 			// check here returns True without calling the native function.
 			if (this.IsClosed)
 				return true;
-			// Passes the instance itself, so the call goes through the SafeRegistryHandle overload
-			// of CloseRegistryKey.
-			return (Advapi32.CloseRegistryKey(this));
+			// Passes the raw handle: the instance itself cannot be marshalled while it is released.
+			return (Advapi32.CloseRegistryKey(this.handle));
 		}
 	}
 }
