@@ -9,6 +9,10 @@ namespace Lorvirix.ComponentModel
     [AttributeUsage(AttributeTargets.All)]
     public class LocalizableCategoryAttribute : global::System.ComponentModel.CategoryAttribute
     {
+        public LocalizableCategoryAttribute(string category) : base(category)
+        {
+        }
+
         /// <summary>
         /// The category text passes through LocalizationManager, so it is looked up by the key
         /// given in the attribute.

@@ -10,6 +10,10 @@ namespace Lorvirix.ComponentModel
     [AttributeUsage(AttributeTargets.All)]
     public class LocalizableDescriptionAttribute : global::System.ComponentModel.DescriptionAttribute
     {
+        public LocalizableDescriptionAttribute(string description) : base(description)
+        {
+        }
+
         public override string Description => LocalizationManager.Localize(base.Description);
     }
 }

@@ -13,6 +13,10 @@ namespace Lorvirix.ComponentModel
         AttributeTargets.Event)]
     public class LocalizableDisplayNameAttribute : global::System.ComponentModel.DisplayNameAttribute
     {
+        public LocalizableDisplayNameAttribute(string displayName) : base(displayName)
+        {
+        }
+
         /// <summary>
         /// Localized on every read, so the displayed name follows the current localization
         /// settings.

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using Lorvirix.Configuration;
+using Xunit;
+
+namespace Lorvirix.Tests
+{
+    public class ArgumentsTests
+    {
+        private class SampleArguments : ArgumentsBase
+        {
+            public SampleArguments(params string[] arguments) : base(arguments) { }
+
+            [ArgumentAlias("count")]
+            [DefaultArgumentValue(3)]
+            public int Count => (int)this[nameof(Count)];
+        }
+
+        [Fact]
+        public void ParsesTheLibraryArguments()
+        {
+            var arguments = new SampleArguments("/lic.apply=ABC", "/verbose", "-lic.key:KEY", "/count=5");
+
+            Assert.Equal("ABC", arguments.ApplyLicenseCode);
+            Assert.Equal(Verbosity.Console, arguments.Verbosity);
+            Assert.Equal("KEY", arguments.LicenseValidationKey);
+            Assert.Equal(5, arguments.Count);
+            Assert.Equal("/lic.apply=ABC", arguments.GetValue("ApplyLicenseCode").Argument);
+            Assert.Equal("/lic.apply=ABC /verbose -lic.key:KEY /count=5", arguments.ToString());
+        }
+
+        [Fact]
+        public void AbsentArgumentsGiveTheirDefaultsAndExplicitValuesParse()
+        {
+            var arguments = new SampleArguments("/verbose=NONE", "/uac");
+
+            Assert.Equal(Verbosity.None, arguments.Verbosity);
+            Assert.True(arguments.IsUserAccountControlMode);
+            Assert.False(arguments.ShowHelp);
+            Assert.Null(arguments.RemoveLicenseCode);
+            Assert.Equal(3, arguments.Count);
+            Assert.Null(arguments.GetValue("ShowHelp"));
+        }
+
+        [Fact]
+        public void TheFirstOccurrenceWinsAndUnknownNamesAreIgnored()
+        {
+            var arguments = new SampleArguments("/lic.apply=FIRST", "/unknown=1", "/license.apply=SECOND");
+
+            Assert.Equal("FIRST", arguments.ApplyLicenseCode);
+            Assert.Null(arguments.GetValue("unknown"));
+            Assert.Throws<KeyNotFoundException>(() => arguments["unknown"]);
+        }
+    }
+}
