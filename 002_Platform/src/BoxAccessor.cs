@@ -2,12 +2,12 @@ using SmarxRuntime.CBIOS;
 using System;
 using System.Text;
 
-sealed class BoxAccessor : m
+sealed class BoxAccessor : SessionBase
 {
     IBoxHandle boxHandle;
     Uri uri;
 
-    internal BoxAccessor(n owner, IBoxHandle handle)
+    internal BoxAccessor(SmarxContext owner, IBoxHandle handle)
         : base(owner)
     {
         boxHandle = handle;
@@ -18,9 +18,9 @@ sealed class BoxAccessor : m
         return boxHandle.BoxName;
     }
 
-    public bo GetBoxType()
+    public BoxTypeCode GetBoxType()
     {
-        return (bo)boxHandle.BoxType;
+        return (BoxTypeCode)boxHandle.BoxType;
     }
 
     public int GetDeveloperId()
@@ -33,15 +33,23 @@ sealed class BoxAccessor : m
         return boxHandle.IsLocked;
     }
 
+    /// <summary>
+    /// A box is tried only while it is not locked.
+    /// </summary>
+    public bool IsActive
+    {
+        get { return !IsLocked(); }
+    }
+
     public string GetLabel()
     {
         // The label comes as a fixed-size ASCII buffer, so the trailing NUL padding is cut off.
         return Encoding.ASCII.GetString(boxHandle.Label).TrimEnd('\0');
     }
 
-    public bi GetModelInfo()
+    public BoxModelDetails GetModelInfo()
     {
-        return (bi)boxHandle.ModelInfo;
+        return (BoxModelDetails)boxHandle.ModelInfo;
     }
 
     public string GetSerialNumber()
@@ -62,12 +70,12 @@ sealed class BoxAccessor : m
         return boxHandle;
     }
 
-    public x OpenBox(int portId, d mode, string pin)
+    public CryptoboxSession OpenBox(int portId, LoginMode mode, string pin)
     {
         // The port is opened first and only then given the mode and PIN, so the open happens even
         // if that second step throws.
-        var port = new x(dv(), boxHandle.Open(portId));
-        port.fn(mode, pin);
+        var port = new CryptoboxSession(GetContext(), boxHandle.Open(portId));
+        port.Login(mode, pin);
         return port;
     }
 }

@@ -10,23 +10,23 @@ internal static class NativeInterop
     /// </summary>
     public static Boolean TryReleaseIntPtr(IntPtr handle)
     {
-        return o.dy(handle) == 0;
+        return NativeRegistry.RegCloseKey(handle) == 0;
     }
 
     public static Boolean TryReleaseSafeHandle(SafeBoxHandle handle)
     {
-        return o.dy(handle) == 0;
+        return NativeRegistry.RegCloseKey(handle) == 0;
     }
 
     public static SafeBoxHandle OpenHandle(SafeBoxHandle parent, String name, Int32 access)
     {
         SafeBoxHandle result = null;
         Int32 disposition = 0;
-        var attributes = new z();
+        var attributes = new SecurityAttributes();
 
         // The disposition output is not used. An invalid handle is turned into null, so callers
         // test for null.
-        o.dy(parent, name, 0, (String)null, 0, access, attributes, out result, out disposition);
+        NativeRegistry.RegCreateKeyEx(parent, name, 0, (String)null, 0, access, attributes, out result, out disposition);
 
         if (result.IsInvalid)
             result = null;
@@ -42,11 +42,11 @@ internal static class NativeInterop
         {
             // If this entry point is missing from the native library, the shorter overload is used
             // instead.
-            result = o.dy(parent, name, access, 0);
+            result = NativeRegistry.RegDeleteKeyEx(parent, name, access, 0);
         }
         catch (EntryPointNotFoundException)
         {
-            result = o.dy(parent, name);
+            result = NativeRegistry.RegDeleteKey(parent, name);
         }
 
         return result == 0;
@@ -54,7 +54,7 @@ internal static class NativeInterop
 
     public static Boolean TryCloseHandle(SafeBoxHandle handle)
     {
-        return o.dz(handle) == 0;
+        return NativeRegistry.RegFlushKey(handle) == 0;
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ internal static class NativeInterop
     public static SafeBoxHandle OpenHandleOrThrow(SafeBoxHandle parent, String name, Int32 access)
     {
         SafeBoxHandle result = null;
-        Int32 error = o.dy(parent, name, 0, access, out result);
+        Int32 error = NativeRegistry.RegOpenKeyEx(parent, name, 0, access, out result);
 
         if (error == 5 || error == 1346)
             throw new SecurityException();
@@ -81,7 +81,7 @@ internal static class NativeInterop
         Int32 valueCount = 0;
 
         // Only the sub-key count is returned. The value count and all other outputs are discarded.
-        Int32 error = o.dy(handle, (StringBuilder)null, (Int32[])null, IntPtr.Zero, ref subKeyCount,
+        Int32 error = NativeRegistry.RegQueryInfoKey(handle, (StringBuilder)null, (Int32[])null, IntPtr.Zero, ref subKeyCount,
             (Int32[])null, (Int32[])null, ref valueCount, (Int32[])null, (Int32[])null, (Int32[])null, (Int32[])null);
 
         if (error != 0)
@@ -93,7 +93,7 @@ internal static class NativeInterop
     public static Int32 ReadBytes(SafeBoxHandle handle, String name, ref Byte[] data, ref Int32 size)
     {
         Int32 type = 0;
-        Int32 result = o.dy(handle, name, (Int32[])null, ref type, data, ref size);
+        Int32 result = NativeRegistry.RegQueryValueEx(handle, name, (Int32[])null, ref type, data, ref size);
 
         // A negative size reported back is clamped to 0, so callers can use it as a length.
         if (size < 0)
@@ -105,7 +105,7 @@ internal static class NativeInterop
     public static Int32 ReadChars(SafeBoxHandle handle, String name, ref Char[] data, ref Int32 size)
     {
         Int32 type = 0;
-        Int32 result = o.dy(handle, name, (Int32[])null, ref type, data, ref size);
+        Int32 result = NativeRegistry.RegQueryValueEx(handle, name, (Int32[])null, ref type, data, ref size);
 
         if (size < 0)
             size = 0;
@@ -116,7 +116,7 @@ internal static class NativeInterop
     public static Int32 ReadInt32(SafeBoxHandle handle, String name, ref Int32 data, ref Int32 size)
     {
         Int32 type = 0;
-        Int32 result = o.dy(handle, name, (Int32[])null, ref type, ref data, ref size);
+        Int32 result = NativeRegistry.RegQueryValueEx(handle, name, (Int32[])null, ref type, ref data, ref size);
 
         if (size < 0)
             size = 0;
@@ -127,7 +127,7 @@ internal static class NativeInterop
     public static Int32 ReadInt64(SafeBoxHandle handle, String name, ref Int64 data, ref Int32 size)
     {
         Int32 type = 0;
-        Int32 result = o.dy(handle, name, (Int32[])null, ref type, ref data, ref size);
+        Int32 result = NativeRegistry.RegQueryValueEx(handle, name, (Int32[])null, ref type, ref data, ref size);
 
         if (size < 0)
             size = 0;
@@ -144,7 +144,7 @@ internal static class NativeInterop
         type = 0;
         size = 0;
 
-        Int32 result = o.dy(handle, name, (Int32[])null, ref type, (Byte[])null, ref size);
+        Int32 result = NativeRegistry.RegQueryValueEx(handle, name, (Int32[])null, ref type, (Byte[])null, ref size);
 
         if (size < 0)
             size = 0;
@@ -154,23 +154,23 @@ internal static class NativeInterop
 
     public static Int32 WriteBytes(SafeBoxHandle handle, String name, Int32 type, Byte[] data)
     {
-        return o.dy(handle, name, 0, type, data, data.Length);
+        return NativeRegistry.RegSetValueEx(handle, name, 0, type, data, data.Length);
     }
 
     public static Int32 WriteString(SafeBoxHandle handle, String name, Int32 type, String data)
     {
         // UTF-16 uses 2 bytes per char, plus 2 for the terminating null: "abc" gives 8. checked
         // throws OverflowException instead of passing a wrapped length.
-        return o.dy(handle, name, 0, type, data, checked(data.Length * 2 + 2));
+        return NativeRegistry.RegSetValueEx(handle, name, 0, type, data, checked(data.Length * 2 + 2));
     }
 
     public static Int32 WriteInt32(SafeBoxHandle handle, String name, Int32 type, Int32 data)
     {
-        return o.dy(handle, name, 0, type, ref data, 4);
+        return NativeRegistry.RegSetValueEx(handle, name, 0, type, ref data, 4);
     }
 
     public static Int32 WriteInt64(SafeBoxHandle handle, String name, Int32 type, Int64 data)
     {
-        return o.dy(handle, name, 0, type, ref data, 8);
+        return NativeRegistry.RegSetValueEx(handle, name, 0, type, ref data, 8);
     }
 }

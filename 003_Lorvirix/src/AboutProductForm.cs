@@ -191,18 +191,18 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
             labelNoLicense.Top = tableLayoutPanelLicense.Top;
             tableLayoutPanelLicense.Visible = false;
             labelNoLicense.Visible = true;
-            labelType.Text = string.Format(_licenseTypeText, LocalizationManager.Localize("LorvirixAboutView_NoLicense"));
+            labelType.Text = string.Format(_licenseTypeText, LocalizationManager.Localize(Lorvirix.Resources.LorvirixAboutView_NoLicense));
             return;
         }
         labelNoLicense.Visible = false;
         labelType.Visible = true;
         if (license.ActiveDataSource is LicenseCode)
         {
-            labelType.Text = string.Format(_licenseTypeText, LocalizationManager.Localize("LorvirixAboutView_ProductKey"));
+            labelType.Text = string.Format(_licenseTypeText, LocalizationManager.Localize(Lorvirix.Resources.LorvirixAboutView_ProductKey));
         }
         else if (license.ActiveDataSource is LicenseDongle)
         {
-            labelType.Text = string.Format(_licenseTypeText, LocalizationManager.Localize("LorvirixAboutView_Dongle"));
+            labelType.Text = string.Format(_licenseTypeText, LocalizationManager.Localize(Lorvirix.Resources.LorvirixAboutView_Dongle));
         }
         else
         {
@@ -231,7 +231,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
 
         // Without a usage-day limit the localized upgradeable text is shown in place of a day
         // count.
-        object expirationDay = LocalizationManager.Localize("LorvirixAboutView_Upgradeable");
+        object expirationDay = LocalizationManager.Localize(Lorvirix.Resources.LorvirixAboutView_Upgradeable);
         if (license.HasMaxUsageDays)
         {
             // Maintenance status shows 0 days; otherwise RemainingUsageDays counts the current day
@@ -370,7 +370,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         labelLicenseProductKey.Name = "labelLicenseProductKey";
         labelLicenseProductKey.Size = new System.Drawing.Size(97, 13);
         labelLicenseProductKey.TabIndex = 10;
-        labelLicenseProductKey.Text = "label_ProductKeyNr";
+        labelLicenseProductKey.Text = "Serial number: {0}";
         labelLicenseProductKey.UseMnemonic = false;
         // 
         // labelLicenseCityZipCode
@@ -415,7 +415,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         labelType.Name = "labelLicenseUser";
         labelType.Size = new System.Drawing.Size(100, 13);
         labelType.TabIndex = 0;
-        labelType.Text = "label_UserAndCompany";
+        labelType.Text = "License type: {0}";
         labelType.UseMnemonic = false;
         // 
         // labelLicenseUserName
@@ -448,7 +448,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         labelLicenseRetailer.Name = "labelLicenseRetailer";
         labelLicenseRetailer.Size = new System.Drawing.Size(64, 13);
         labelLicenseRetailer.TabIndex = 6;
-        labelLicenseRetailer.Text = "label_Retailer";
+        labelLicenseRetailer.Text = "Retailer: {0}";
         labelLicenseRetailer.UseMnemonic = false;
         // 
         // labelLicenseVolume
@@ -459,7 +459,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         labelLicenseVolume.Name = "labelLicenseVolume";
         labelLicenseVolume.Size = new System.Drawing.Size(67, 13);
         labelLicenseVolume.TabIndex = 7;
-        labelLicenseVolume.Text = @"label_Volume";
+        labelLicenseVolume.Text = @"Licenses: {0}";
         labelLicenseVolume.UseMnemonic = false;
         // 
         // labelLicenseExpirationDay
@@ -470,7 +470,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         labelLicenseExpirationDay.Name = "labelLicenseExpirationDay";
         labelLicenseExpirationDay.Size = new System.Drawing.Size(125, 13);
         labelLicenseExpirationDay.TabIndex = 8;
-        labelLicenseExpirationDay.Text = "label_UpgradeableUntilDay";
+        labelLicenseExpirationDay.Text = "Upgradeable (days left): {0}";
         labelLicenseExpirationDay.UseMnemonic = false;
         // 
         // labelLicenseSupportExpirationDate
@@ -481,7 +481,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         labelLicenseSupportExpirationDate.Name = "labelLicenseSupportExpirationDate";
         labelLicenseSupportExpirationDate.Size = new System.Drawing.Size(147, 13);
         labelLicenseSupportExpirationDate.TabIndex = 9;
-        labelLicenseSupportExpirationDate.Text = "label_ServiceExpirationTill";
+        labelLicenseSupportExpirationDate.Text = "Support until: {0}";
         labelLicenseSupportExpirationDate.UseMnemonic = false;
         // 
         // pictureBoxRetailer
@@ -501,7 +501,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         buttonClose.Name = "buttonClose";
         buttonClose.Size = new System.Drawing.Size(75, 23);
         buttonClose.TabIndex = 11;
-        buttonClose.Text = "button_OK";
+        buttonClose.Text = "OK";
         buttonClose.UseVisualStyleBackColor = true;
         // 
         // linkLabelWebsite
@@ -522,7 +522,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         labelVersion.Name = "labelVersion";
         labelVersion.Size = new System.Drawing.Size(275, 55);
         labelVersion.TabIndex = 9;
-        labelVersion.Text = "label_VersionProduct";
+        labelVersion.Text = "{0} {1}\r\nVersion: {2}\r\nCopyright {3}";
         labelVersion.UseMnemonic = false;
         // 
         // labelName
@@ -641,7 +641,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         ShowIcon = false;
         ShowInTaskbar = false;
         StartPosition = FormStartPosition.CenterParent;
-        Text = "screenTitle_About";
+        Text = "About {0}";
         ((ISupportInitialize)(pictureBoxRetailer)).EndInit();
         ((ISupportInitialize)(pictureBoxApplicationIcon)).EndInit();
         tableLayoutPanelLicense.ResumeLayout(false);

@@ -114,8 +114,8 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
             var args = new string[]
             {
                 UserAccountControl.Argument_CheckLicense,
-                UserAccountControl.Argument_RemoveLicense + string.Format(@" ""{0}""", licensecode?.ValidationKey),
-                UserAccountControl.Argument_ApplyLicense + string.Format(@" ""{0}""", licenseCode),
+                UserAccountControl.Argument_RemoveLicense + string.Format(@"""{0}""", licensecode?.ValidationKey),
+                UserAccountControl.Argument_ApplyLicense + string.Format(@"""{0}""", licenseCode),
             };
             // The in-process license code is removed only after the elevated process reports
             // success, so its stale state is dropped.
@@ -263,8 +263,8 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
         var args = new string[]
         {
             UserAccountControl.Argument_CheckLicense,
-            UserAccountControl.Argument_RemoveLicense + string.Format(@" ""{0}""", licensecode?.ValidationKey),
-            UserAccountControl.Argument_ActivateLicense + string.Format(@" ""{0}""", licensecode?.Value),
+            UserAccountControl.Argument_RemoveLicense + string.Format(@"""{0}""", licensecode?.ValidationKey),
+            UserAccountControl.Argument_ActivateLicense + string.Format(@"""{0}""", licensecode?.Value),
         };
         if (WindowsUser.HasElevatedPrivileges)
         {

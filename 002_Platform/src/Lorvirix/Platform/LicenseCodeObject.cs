@@ -6,6 +6,8 @@ using System.Text;
 using System.Security.Cryptography;
 
 using LogicNP.CryptoLicensing;
+using Lorvirix.Windows;
+using RegistryKey = Microsoft.Win32.RegistryKey;
 
 namespace Lorvirix.Platform
 {
@@ -303,7 +305,7 @@ namespace Lorvirix.Platform
             EventArgs e
         )
         {
-            this.OnExpired(EventArgs.Empty);
+            this.OnChanged(EventArgs.Empty);
         }
 
         #region Load/Save/Remove stuff
@@ -317,7 +319,7 @@ namespace Lorvirix.Platform
             ;
 
             var keyName =
-                BoxModelCatalog.StripModelPrefix(
+                Registry.GetSubKeyName(
                     r
                 )
             ;
@@ -327,7 +329,7 @@ namespace Lorvirix.Platform
             )
             {
                 var baseKey =
-                    BoxModelCatalog.FromName(
+                    Registry.GetHiveKey(
                         r
                     )
                 ;
@@ -340,9 +342,9 @@ namespace Lorvirix.Platform
             else
             {
                 var key64 =
-                    BoxModelCatalog.FromNameWithOption(
+                    Registry.GetHiveKey(
                         r,
-                        ModelOption.Registry64
+                        RegistryView.Registry64
                     )
                 ;
 
@@ -352,9 +354,9 @@ namespace Lorvirix.Platform
                 );
 
                 var key32 =
-                    BoxModelCatalog.FromNameWithOption(
+                    Registry.GetHiveKey(
                         r,
-                        ModelOption.Registry32
+                        RegistryView.Registry32
                     )
                 ;
 
@@ -371,7 +373,7 @@ namespace Lorvirix.Platform
 
         private bool LoadFromRegistry()
         {
-            BoxModel keyLicense;
+            RegistryKey keyLicense;
 
             var b =
                 false;
@@ -385,13 +387,13 @@ namespace Lorvirix.Platform
             ;
 
             var i =
-                BoxModelCatalog.StripModelPrefix(
+                Registry.GetSubKeyName(
                     r
                 )
             ;
 
             var b2 =
-                BoxModelCatalog.FromName(
+                Registry.GetHiveKey(
                     r
                 )
             ;
@@ -415,7 +417,7 @@ namespace Lorvirix.Platform
                 else
                 {
                     var o =
-                        keyLicense.GetValue()
+                        keyLicense.GetValue(null)
                     ;
 
                     string s;
@@ -492,7 +494,7 @@ namespace Lorvirix.Platform
             ;
 
             var i =
-                BoxModelCatalog.StripModelPrefix(
+                Registry.GetSubKeyName(
                     r
                 )
             ;
@@ -502,7 +504,7 @@ namespace Lorvirix.Platform
             )
             {
                 var n =
-                    BoxModelCatalog.FromName(
+                    Registry.GetHiveKey(
                         r
                     )
                 ;
@@ -534,9 +536,9 @@ namespace Lorvirix.Platform
             else
             {
                 var nx64 =
-                    BoxModelCatalog.FromNameWithOption(
+                    Registry.GetHiveKey(
                         r,
-                        ModelOption.Registry64
+                        RegistryView.Registry64
                     )
                 ;
 
@@ -563,9 +565,9 @@ namespace Lorvirix.Platform
                 ;
 
                 var nx32 =
-                    BoxModelCatalog.FromNameWithOption(
+                    Registry.GetHiveKey(
                         r,
-                        ModelOption.Registry32
+                        RegistryView.Registry32
                     )
                 ;
 
@@ -602,7 +604,7 @@ namespace Lorvirix.Platform
         }
 
         private bool SaveToRegistry(
-            BoxModel keyLicense
+            RegistryKey keyLicense
         )
         {
             var b =
@@ -1085,7 +1087,7 @@ namespace Lorvirix.Platform
 
                     using (
                         var keyLicense =
-                            BoxModelCatalog.FromNameSimple(
+                            Registry.OpenKey(
                                 r
                             )
                     )
@@ -1201,7 +1203,7 @@ namespace Lorvirix.Platform
             get
             {
                 var u =
-                    new LicenseInfo(
+                    new global::LicenseInfo(
                         this.ParseUserData(
                             ResourceStrings.LookupString(
                                 -1276213910

@@ -325,10 +325,11 @@ namespace Lorvirix.Drawing
 				// Reverse the order
 				var order = this.GradientStops.Reverse();
 
-				// Set blend
+				// Set blend; its positions run from the boundary (0) to the centre (1), so the
+				// offsets (from the centre) are mirrored
 				brush.Blend = new Blend(this.GradientStops.Count)
 				{
-					Positions = order.Select(stop => stop.Offset).ToArray(),
+					Positions = order.Select(stop => 1 - stop.Offset).ToArray(),
 					Factors = order.Select(stop => stop.Opacity).ToArray()
 				};
 			}

@@ -34,6 +34,7 @@ using System.Runtime.Versioning;
 [assembly: AssemblyFileVersion("1.0.0.0")]
 [assembly: AssemblyInformationalVersion("$(InformationalVersion)")]
 [assembly: TargetFramework(Constant.TargetFrameworkName, FrameworkDisplayName = Constant.TargetFrameworkDisplayName)]
+[assembly: InternalsVisibleTo("Lorvirix.Example")]
 
 
 #region AssemblyBuildInfoAttribute

@@ -391,9 +391,12 @@ namespace Lorvirix.UI.WinForms {
 		private void OnDataSourceAttached(object dataSource) {
 			IEnumerable values = dataSource as IEnumerable;
 			if (values != null && templateItem != null) {
+				// The items come from the list, so they are not written back into it.
+				inUpdate = true;
 				foreach (object value in values) {
 					items.Add(templateItem.CreateFrom(value));
 				}
+				inUpdate = false;
 			}
 			
 			IBindingList bindingList = dataSource as IBindingList;
@@ -409,7 +412,10 @@ namespace Lorvirix.UI.WinForms {
 				bindingList.ListChanged -= dataSource_ListChanged;
 			}
 			
+			// Clearing the items leaves the detached list as it is.
+			inUpdate = true;
 			items.Clear();
+			inUpdate = false;
 		}
 		
 		

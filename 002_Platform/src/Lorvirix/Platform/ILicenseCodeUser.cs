@@ -1,0 +1,23 @@
+using System;
+
+namespace Lorvirix.Platform
+{
+	/// <summary>
+	/// The licence holder named in a licence code's user data, with the contact person and the
+	/// licence details that travel with it.
+	/// </summary>
+	internal interface ILicenseCodeUser : ILicenseUser
+	{
+		string ContactFirstName { get; }
+
+		string ContactLastName { get; }
+
+		string SerialNumber { get; }
+
+		DateTime? SupportExpiryDate { get; }
+
+		bool UseNoBranding { get; }
+
+		int Volume { get; }
+	}
+}

@@ -1,0 +1,12 @@
+namespace Lorvirix.Platform
+{
+	/// <summary>
+	/// The licence holder stored on a dongle, with the contact person.
+	/// </summary>
+	internal interface ILicenseDongleUser : ILicenseUser
+	{
+		string ContactFirstName { get; }
+
+		string ContactLastName { get; }
+	}
+}
