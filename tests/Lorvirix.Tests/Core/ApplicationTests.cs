@@ -10,7 +10,7 @@ namespace Lorvirix.Tests
         {
             public bool HasExited { get; private set; }
 
-            public override string ExecutablePath => "/opt/sample/sample.exe";
+            public override string ExecutablePath => "/bin/true";
 
             public override string ProductName => "Sample Product";
 
@@ -48,7 +48,12 @@ namespace Lorvirix.Tests
             Assert.Same(application, LorvirixApplication.Root);
             Assert.Equal("Sample Product", LorvirixApplication.Name);
             Assert.Equal(new Version(2, 1), LorvirixApplication.Version);
-            Assert.Equal("/opt/sample/sample.exe", LorvirixApplication.Path);
+            Assert.Equal("/bin/true", LorvirixApplication.Path);
+            using (var process = LorvirixApplication.Start("--version"))
+            {
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
 
             var product = new ProductInfo();
             Assert.Equal("Sample Product", product.Name);

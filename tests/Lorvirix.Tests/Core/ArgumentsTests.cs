@@ -18,22 +18,23 @@ namespace Lorvirix.Tests
         [Fact]
         public void ParsesTheLibraryArguments()
         {
-            var arguments = new SampleArguments("/lic.apply=ABC", "/verbose", "-lic.key:KEY", "/count=5");
+            var arguments = new SampleArguments("/lic.apply=ABC", "/verbose=console", "-lic.key:KEY", "/count=5", "/help");
 
             Assert.Equal("ABC", arguments.ApplyLicenseCode);
             Assert.Equal(Verbosity.Console, arguments.Verbosity);
+            Assert.True(arguments.ShowHelp);
             Assert.Equal("KEY", arguments.LicenseValidationKey);
             Assert.Equal(5, arguments.Count);
             Assert.Equal("/lic.apply=ABC", arguments.GetValue("ApplyLicenseCode").Argument);
-            Assert.Equal("/lic.apply=ABC /verbose -lic.key:KEY /count=5", arguments.ToString());
+            Assert.Equal("/lic.apply=ABC /verbose=console -lic.key:KEY /count=5 /help", arguments.ToString());
         }
 
         [Fact]
-        public void AbsentArgumentsGiveTheirDefaultsAndExplicitValuesParse()
+        public void BareSwitchesTakeTheirOptionalValueAndAbsentArgumentsTheirDefault()
         {
-            var arguments = new SampleArguments("/verbose=NONE", "/uac");
+            var arguments = new SampleArguments("/verbose", "/uac");
 
-            Assert.Equal(Verbosity.None, arguments.Verbosity);
+            Assert.Equal(Verbosity.Console, arguments.Verbosity);
             Assert.True(arguments.IsUserAccountControlMode);
             Assert.False(arguments.ShowHelp);
             Assert.Null(arguments.RemoveLicenseCode);

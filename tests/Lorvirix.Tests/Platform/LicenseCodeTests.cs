@@ -23,6 +23,7 @@ namespace Lorvirix.Tests
                 Assert.False(code.Apply("SOMECODE"));
                 Assert.Equal(previous, code.Value);
                 Assert.Equal("EVALCODE", code.EvaluationValue);
+                Assert.StartsWith("VENDOR-", code.ValidationKey);
                 Assert.Null(Windows.Registry.OpenKey(code.Storage));
                 Assert.False(code.IsValid);
                 Assert.NotEqual((LicenseStatus)0, code.Status);

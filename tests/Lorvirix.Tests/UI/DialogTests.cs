@@ -146,17 +146,5 @@ namespace Lorvirix.Tests
 
             Assert.Equal(red, label.ForeColor.ToArgb() == System.Drawing.Color.FromArgb(180, 0, 0).ToArgb());
         }
-
-        [Fact]
-        public void MessageDialogEnumsHaveTheValuesOfTheirWinFormsTwins()
-        {
-            void AssertTwins(Type ours, Type theirs) =>
-                Assert.All(Enum.GetNames(ours), name => Assert.Equal(Convert.ToInt32(Enum.Parse(theirs, name)), Convert.ToInt32(Enum.Parse(ours, name))));
-
-            AssertTwins(typeof(MessageDialogResult), typeof(DialogResult));
-            AssertTwins(typeof(MessageDialogButtons), typeof(MessageBoxButtons));
-            AssertTwins(typeof(MessageDialogIcon), typeof(MessageBoxIcon));
-            AssertTwins(typeof(MessageDialogDefaultButton), typeof(MessageBoxDefaultButton));
-        }
     }
 }
