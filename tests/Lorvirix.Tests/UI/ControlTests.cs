@@ -62,26 +62,30 @@ namespace Lorvirix.Tests
             Assert.Equal("red,green,blue at 1,153,305 selected 1 green of 1", state);
         }
 
+        /// <summary>
+        /// Shows a popup whose content closes it with the result; gives the popup's result, close reason,
+        /// visibility and size once it has closed.
+        /// </summary>
+        private static object[] ClosePopupWith(DialogResult result) => Ui.Run(() =>
+        {
+            var content = new ClosingContent { Size = new Size(120, 60) };
+            var popup = new Popup(content);
+            ToolStripDropDownCloseReason? reason = null;
+            popup.Closed += (s, e) => reason = e.CloseReason;
+            popup.Opened += (s, e) => content.Finish(result);
+            return WithForm(new Panel(), form =>
+            {
+                popup.Show(form, Point.Empty);
+                while (reason == null)
+                    Application.DoEvents();
+                return new object[] { popup.DialogResult, reason, popup.Visible, popup.Size };
+            });
+        });
+
         [Fact]
         public void PopupClosesWithTheResultOfItsContent()
         {
-            var closed = Ui.Run(() =>
-            {
-                var content = new ClosingContent { Size = new Size(120, 60) };
-                var popup = new Popup(content);
-                ToolStripDropDownCloseReason? reason = null;
-                popup.Closed += (s, e) => reason = e.CloseReason;
-                popup.Opened += (s, e) => content.Finish(DialogResult.OK);
-                return WithForm(new Panel(), form =>
-                {
-                    popup.Show(form, Point.Empty);
-                    while (reason == null)
-                        Application.DoEvents();
-                    return new object[] { popup.DialogResult, reason, popup.Visible, popup.Size };
-                });
-            });
-
-            Assert.Equal(new object[] { DialogResult.OK, ToolStripDropDownCloseReason.ItemClicked, false, new Size(123, 63) }, closed);
+            Assert.Equal(new object[] { DialogResult.OK, ToolStripDropDownCloseReason.ItemClicked, false, new Size(123, 63) }, ClosePopupWith(DialogResult.OK));
         }
 
         [Fact]
@@ -194,23 +198,9 @@ namespace Lorvirix.Tests
         [Fact]
         public void PopupClosesOnAnyOtherResultAsCalled()
         {
-            var reason = Ui.Run(() =>
-            {
-                var content = new ClosingContent();
-                var popup = new Popup(content);
-                ToolStripDropDownCloseReason? closed = null;
-                popup.Closed += (s, e) => closed = e.CloseReason;
-                popup.Opened += (s, e) => content.Finish(DialogResult.Cancel);
-                return WithForm(new Panel(), form =>
-                {
-                    popup.Show(form, Point.Empty);
-                    while (closed == null)
-                        Application.DoEvents();
-                    return new object[] { closed, popup.DialogResult };
-                });
-            });
+            object[] closed = ClosePopupWith(DialogResult.Cancel);
 
-            Assert.Equal(new object[] { ToolStripDropDownCloseReason.CloseCalled, DialogResult.Cancel }, reason);
+            Assert.Equal(new object[] { DialogResult.Cancel, ToolStripDropDownCloseReason.CloseCalled }, closed.Take(2).ToArray());
         }
 
         [Fact]
