@@ -154,9 +154,8 @@ namespace Lorvirix
                     {
                         if (current.assemblyInfo != null)
                         {
-                            // CodeBase is a URI string rather than a plain file path, and it is
-                            // passed to GetFullPath as it stands.
-                            executablePath = System.IO.Path.GetFullPath(current.assemblyInfo.Assembly.CodeBase);
+                            // CodeBase is a URI string, so its local path is taken.
+                            executablePath = System.IO.Path.GetFullPath(new Uri(current.assemblyInfo.Assembly.CodeBase).LocalPath);
                         }
                     }
                 }

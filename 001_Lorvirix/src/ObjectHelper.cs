@@ -39,10 +39,10 @@ namespace Lorvirix
 			// this throws a NullReferenceException if that type has no public parameterless
 			// constructor.
 			var clone = (T)type.GetConstructor(Type.EmptyTypes).Invoke(null);
-			// Only fields declared by or visible on the runtime type are returned; private fields
-			// of base classes are not included and keep their constructor defaults in the clone.
-			var fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.GetField | BindingFlags.SetField);
-			foreach (FieldInfo field in fields)
+			// Each class up the hierarchy gives its own fields, so private fields of base classes
+			// are copied too.
+			for (Type declaringType = type; declaringType != null; declaringType = declaringType.BaseType)
+			foreach (FieldInfo field in declaringType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
 				object value = field.GetValue(instance);
 				// A field that points back to the instance itself is redirected to the clone, so a

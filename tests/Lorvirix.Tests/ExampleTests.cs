@@ -30,9 +30,13 @@ namespace Lorvirix.Tests
         [Fact]
         public void TheExampleParsesItsArgumentsAndTheLicenceCheckRefusesTheCode()
         {
-            string output = Run("/verbose /lic.apply=SOMECODE nothing", out int exitCode);
+            string output = Run("/verbose=debug /lic.apply=SOMECODE nothing", out int exitCode);
+            string errorsOnly = Run("/verbose=error nothing", out int errorsOnlyExitCode);
 
-            Assert.True(output.Contains("Arguments: /verbose /lic.apply=SOMECODE nothing"), output);
+            Assert.True(output.Contains("Arguments: /verbose=debug /lic.apply=SOMECODE nothing"), output);
+            Assert.DoesNotContain("valid: False", errorsOnly);
+            Assert.Contains("Unknown dialog: nothing", errorsOnly);
+            Assert.Equal(1, errorsOnlyExitCode);
             Assert.Contains("The licence code was refused.", output);
             Assert.Contains("valid: False", output);
             Assert.Contains("Unknown dialog: nothing", output);

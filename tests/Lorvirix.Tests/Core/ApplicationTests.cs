@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading;
 using Xunit;
 
@@ -10,7 +11,9 @@ namespace Lorvirix.Tests
         {
             public bool HasExited { get; private set; }
 
-            public override string ExecutablePath => "/bin/true";
+            public string Executable { get; set; } = "/bin/true";
+
+            public override string ExecutablePath => this.Executable;
 
             public override string ProductName => "Sample Product";
 
@@ -54,6 +57,8 @@ namespace Lorvirix.Tests
                 process.WaitForExit();
                 Assert.Equal(0, process.ExitCode);
             }
+            application.Executable = " ";
+            Assert.True(File.Exists(LorvirixApplication.Path), LorvirixApplication.Path);
 
             var product = new ProductInfo();
             Assert.Equal("Sample Product", product.Name);

@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Lorvirix.Configuration;
+using Lorvirix.Diagnostics.Logging;
 using Xunit;
 
 namespace Lorvirix.Tests
@@ -40,6 +43,29 @@ namespace Lorvirix.Tests
             Assert.Null(arguments.RemoveLicenseCode);
             Assert.Equal(3, arguments.Count);
             Assert.Null(arguments.GetValue("ShowHelp"));
+        }
+
+        [Fact]
+        public void EachDocumentedVerbosityLetsThroughTheEntriesItNames()
+        {
+            string Passed(string verbosity)
+            {
+                var writer = new PassedTypes { Verbosity = new SampleArguments("/verbose=" + verbosity).Verbosity };
+                foreach (LogEntryType type in Enum.GetValues(typeof(LogEntryType)))
+                    writer.Write(new LogEntry(type, "entry"));
+                return verbosity + ": " + string.Join(",", writer.Types);
+            }
+
+            Assert.Equal(
+                new[] { "debug: Analytic,Information,Warning,Error", "INFO: Information,Warning,Error", "gui: Information,Warning,Error", "warn: Warning,Error", "error: Error", "fatal: Error", "off: ", "none: " },
+                new[] { "debug", "INFO", "gui", "warn", "error", "fatal", "off", "none" }.Select(Passed));
+        }
+
+        private class PassedTypes : LogWriter
+        {
+            public List<LogEntryType> Types { get; } = new List<LogEntryType>();
+
+            protected override void WriteCore(LogEntry entry) => this.Types.Add(entry.Type);
         }
 
         [Fact]

@@ -30,6 +30,10 @@ namespace Lorvirix.Tests
             public static int Counter { get; private set; }
         }
 
+        private class Leaf : Node
+        {
+        }
+
         [Fact]
         public void EnumerableHelperChainsLazilyAndTraversesDepthFirst()
         {
@@ -67,6 +71,7 @@ namespace Lorvirix.Tests
             Assert.Equal("b", clone.Next.Name);
             Assert.NotSame(node.Next, clone.Next);
             Assert.Same(clone.Next, clone.Next.Next);
+            Assert.Equal("c", ObjectHelper.Clone(new Leaf { Name = "c" }).Name);
             Assert.Equal("1.5", ObjectHelper.ToStringOfInvariantCulture(1.5));
         }
 

@@ -32,6 +32,32 @@ namespace Lorvirix.Tests
         }
 
         [Fact]
+        public void AFileWriterAddsToTheEndAndWritesAnExceptionMessageAsItIs()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".log");
+            foreach (object content in new object[] { "first run", new FormatException("bad json {\"a\":1}") })
+            {
+                using (var writer = new FileLogWriter(path))
+                {
+                    Log.Writers.Add(writer);
+                    try
+                    {
+                        Log.Error(content);
+                    }
+                    finally
+                    {
+                        Log.Writers.Remove(writer);
+                    }
+                }
+            }
+
+            string text = File.ReadAllText(path);
+            File.Delete(path);
+            Assert.Contains("first run", text);
+            Assert.Contains("bad json {\"a\":1}", text);
+        }
+
+        [Fact]
         public void AWriterPassesOnlyEntriesAtOrAboveItsVerbosity()
         {
             TextWriter console = Console.Out;

@@ -27,9 +27,8 @@ namespace Lorvirix.Diagnostics.Logging
             if (Directory.Exists(dir) == false)
                 Directory.CreateDirectory(dir);
 
-            // OpenOrCreate starts at position 0, so text written to an existing file overwrites it
-            // from the start rather than appending.
-            return File.Open(this.filePath, FileMode.OpenOrCreate, FileAccess.Write, FileShare.ReadWrite);
+            // Entries are added to the end of an existing log.
+            return File.Open(this.filePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
         }
     }
 }

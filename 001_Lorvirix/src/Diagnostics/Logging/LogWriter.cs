@@ -59,9 +59,12 @@ namespace Lorvirix.Diagnostics.Logging
         protected void WriteText(StringBuilder text, LogEntry entry, int identLevel = 1)
         {
             string ident = string.Empty.PadRight(identLevel * 2);
-            // Text is a composite format string; literal braces in a message without arguments
-            // still need doubling.
-            text.AppendFormat(ident + entry.Text, entry.Arguments);
+            // Only text given as the content is a composite format string; any other text, such as
+            // an exception's message, is written as it is.
+            if (entry.IsText)
+                text.AppendFormat(ident + entry.Text, entry.Arguments);
+            else
+                text.Append(ident + entry.Text);
             text.AppendLine();
 
             // Values indent by three spaces per level against two for the text, for example 3
