@@ -161,10 +161,31 @@ namespace Lorvirix
 
                 foreach (var toolstrip in toolstrips)
                 {
-                    var strip = (Component)toolstrip.GetValue(child);
-                    if (strip is ToolStripItem)
+                    var strip = toolstrip.GetValue(child) as ToolStrip;
+                    if (strip != null)
                     {
-                        yield return strip;
+                        foreach (object each in GetLocalizables(strip.Items))
+                        {
+                            yield return each;
+                        }
+                    }
+                }
+            }
+        }
+
+        private static IEnumerable<object> GetLocalizables(ToolStripItemCollection items)
+        {
+            // Each item comes before the items of its drop-down, such as a menu's submenu.
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+
+                var dropDownItem = item as ToolStripDropDownItem;
+                if (dropDownItem != null && dropDownItem.HasDropDownItems)
+                {
+                    foreach (object each in GetLocalizables(dropDownItem.DropDownItems))
+                    {
+                        yield return each;
                     }
                 }
             }

@@ -33,6 +33,12 @@ namespace Lorvirix.Tests
             public void Drag(Point p) => OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, p.X, p.Y, 0));
         }
 
+        /// <summary>A form with a menu in a field, as the designer makes it.</summary>
+        private class MenuForm : Form
+        {
+            public readonly MenuStrip Strip = new MenuStrip();
+        }
+
         /// <summary>Shows a form holding the control while the action runs.</summary>
         private static T WithForm<T>(Control control, Func<Form, T> action)
         {
@@ -148,15 +154,19 @@ namespace Lorvirix.Tests
                     grid.Columns.Add("c", "Column");
                     var group = new GroupBox { Text = "Name" };
                     group.Controls.Add(new Button { Text = "Cancel" });
-                    using (var form = new Form { Text = "Title" })
+                    var menu = new ToolStripMenuItem("Title") { ToolTipText = "Name" };
+                    var subMenu = new ToolStripMenuItem("Cancel");
+                    menu.DropDownItems.Add(subMenu);
+                    using (var form = new MenuForm { Text = "Title" })
                     {
+                        form.Strip.Items.Add(menu);
                         form.Controls.AddRange(new Control[] { group, grid, new TextBox { Text = "Input" } });
                         form.Localize();
-                        return new[] { form.Text, group.Text, group.Controls[0].Text, grid.Columns[0].HeaderText, form.Controls[2].Text };
+                        return new[] { form.Text, group.Text, group.Controls[0].Text, grid.Columns[0].HeaderText, form.Controls[2].Text, menu.Text, menu.ToolTipText, subMenu.Text };
                     }
                 });
 
-                Assert.Equal(new[] { "Titel", "Name:", "Abbrechen", "Spalte", "Input" }, shown);
+                Assert.Equal(new[] { "Titel", "Name:", "Abbrechen", "Spalte", "Input", "Titel", "Name:", "Abbrechen" }, shown);
             }
         }
 
@@ -181,6 +191,28 @@ namespace Lorvirix.Tests
         }
 
         [Fact]
+        public void ListPanelWritesItsOwnChangesToTheListOnceAndSelectsByEqualValue()
+        {
+            var values = new BindingList<string> { "a", "b", "c", "d" };
+            var state = Ui.Run(() =>
+            {
+                var panel = new ClickableListPanel { DataSource = values };
+                var changes = 0;
+                panel.SelectedIndexChanged += (s, e) => changes++;
+                var before = panel.SelectedIndex;
+                panel.ClickItem(0);
+                var clicked = before + " " + panel.SelectedIndex + " " + changes;
+                panel.Items.Add(new ListPanelItem { Value = "e" });
+                panel.Items.RemoveAt(0);
+                panel.SelectedValue = new string('d', 1);
+                return clicked + " " + string.Join(",", panel.Items.Select(i => i.Value)) + " selected " + panel.SelectedIndex;
+            });
+
+            Assert.Equal("-1 0 1 b,c,d,e selected 2", state);
+            Assert.Equal(new[] { "b", "c", "d", "e" }, values);
+        }
+
+        [Fact]
         public void ListPanelLaysItemsSideBySideByDefault()
         {
             var bounds = Ui.Run(() =>
@@ -201,6 +233,22 @@ namespace Lorvirix.Tests
             object[] closed = ClosePopupWith(DialogResult.Cancel);
 
             Assert.Equal(new object[] { DialogResult.Cancel, ToolStripDropDownCloseReason.CloseCalled }, closed.Take(2).ToArray());
+        }
+
+        [Fact]
+        public void PopupWithoutContentPaintsEmpty()
+        {
+            var shown = Ui.Run(() => WithForm(new Panel(), form =>
+            {
+                var popup = new Popup();
+                popup.Show(form, Point.Empty);
+                popup.Refresh();
+                var visible = popup.Visible;
+                popup.Close();
+                return visible;
+            }));
+
+            Assert.True(shown);
         }
 
         [Fact]

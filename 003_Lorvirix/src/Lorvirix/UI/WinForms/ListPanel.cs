@@ -26,7 +26,7 @@ namespace Lorvirix.UI.WinForms {
 		
 		private ListPanelOrientation orientation;
 		
-		private int selectedIndex;
+		private int selectedIndex = -1;
 		
 		private IListPanelItem selectedItem;
 		
@@ -154,10 +154,9 @@ namespace Lorvirix.UI.WinForms {
 			get { return (selectedItem != null) ? selectedItem.Value : null; }
 			set {
 				foreach (IListPanelItem item in items) {
-					// Values are compared with the object != operator, which is reference
-					// identity; the first match is selected and no match leaves the selection as
-					// it was.
-					if (item.Value != value) {
+					// Values are compared with object.Equals; the first match is selected and no
+					// match leaves the selection as it was.
+					if (!object.Equals(item.Value, value)) {
 						continue;
 					}
 					// This raises IsSelectedChanged, and Item_IsSelectedChanged then clears the
@@ -346,7 +345,7 @@ namespace Lorvirix.UI.WinForms {
 				// Changes made to Items directly are mirrored into a bound IList. Changes coming
 				// from the list itself are not, because inUpdate is set.
 				if ((!inUpdate) && (dataSourceAsList != null)) {
-					dataSourceAsList.Clear();
+					WriteBack(dataSourceAsList.Clear);
 				}
 			} else {
 				if (e.NewItems != null) {
@@ -361,7 +360,7 @@ namespace Lorvirix.UI.WinForms {
 						}
 						
 						if ((!inUpdate) && (dataSourceAsList != null)) {
-							dataSourceAsList.Add(item.Value);
+							WriteBack(() => dataSourceAsList.Add(item.Value));
 						}
 					}
 				}
@@ -376,7 +375,7 @@ namespace Lorvirix.UI.WinForms {
 						
 						if ((!inUpdate) && (dataSourceAsList != null)) {
 							// IList.Remove removes only the first entry equal to the value.
-							dataSourceAsList.Remove(item.Value);
+							WriteBack(() => dataSourceAsList.Remove(item.Value));
 						}
 					}
 				}
@@ -419,7 +418,22 @@ namespace Lorvirix.UI.WinForms {
 		}
 		
 		
+		/// <summary>
+		/// Writes a change made to Items into the bound list; the list's own notification of it is
+		/// not applied to Items a second time.
+		/// </summary>
+		private void WriteBack(Action change) {
+			inUpdate = true;
+			try {
+				change();
+			} finally {
+				inUpdate = false;
+			}
+		}
+		
 		private void dataSource_ListChanged(object sender, ListChangedEventArgs e) {
+			// A change that Items wrote into the list is already in Items.
+			if (inUpdate) return;
 			IBindingList dataSourceAsBindingList = (IBindingList)sender;
 			
 			this.SuspendLayout();

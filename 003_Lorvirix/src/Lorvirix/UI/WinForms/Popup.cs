@@ -83,8 +83,8 @@ namespace Lorvirix.UI.WinForms
             // While transparent, base painting is skipped so whatever lies beneath shows through.
             if (!IsTransparent) { base.OnPaint(e); }
             // Size is reapplied on every paint, so the popup follows any later change to the
-            // content's size.
-            ResizeAndStretch();
+            // content's size; a popup without content keeps its size.
+            if (_content != null) { ResizeAndStretch(); }
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)
