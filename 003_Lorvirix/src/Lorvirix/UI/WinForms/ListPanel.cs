@@ -17,8 +17,8 @@ namespace Lorvirix.UI.WinForms {
 		
 		
 		/// <summary>
-		/// Set while changes from the bound list are copied into Items, so items_CollectionChanged
-		/// does not write those same changes back to the list.
+		/// Set while changes are copied between the bound list and Items, so neither side applies
+		/// the same change a second time.
 		/// </summary>
 		private bool inUpdate;
 		
