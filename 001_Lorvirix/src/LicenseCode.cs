@@ -890,6 +890,8 @@ namespace Lorvirix
             // userProperties change together.
             lock (SyncRoot)
             {
+                string storagePath = this.value.RegistryStoragePath;
+                int storageMechanism = this.value.StorageMechanism;
                 // Saving always targets the registry under the public evaluation path.
                 if (save)
                 {
@@ -897,6 +899,12 @@ namespace Lorvirix
                     this.value.StorageMechanism = StorageMechanism.Registry;
                 }
                 bool success = Execution(() => this.value.Apply(value, save));
+                // A refused code leaves the held code where it is stored.
+                if (!success)
+                {
+                    this.value.RegistryStoragePath = storagePath;
+                    this.value.StorageMechanism = storageMechanism;
+                }
                 // Once set, the flag stays true until a later Save succeeds. It becomes true only
                 // after a successful apply that was not saved.
                 if (!keepStoredLicense)

@@ -6,7 +6,8 @@ using SmarxRuntime;
 
 /// <summary>
 /// Watches the dongles in the background: it lists the boxes through the Smarx runtime at once and
-/// then every few seconds, and raises Complete after each check, until it is disposed.
+/// then every few seconds, and raises Complete when a check finds other boxes than the one before, until
+/// it is disposed.
 /// </summary>
 internal sealed class ASynchronousDongleCheck : ISynchronousDongleCheck
 {
@@ -16,6 +17,7 @@ internal sealed class ASynchronousDongleCheck : ISynchronousDongleCheck
 	private readonly ManualResetEvent stop = new ManualResetEvent(false);
 	private readonly object syncRoot = new object();
 	private BoxAccessor[] boxes;
+	private string[] serialNumbers;
 	private volatile bool isRunning = true;
 
 	public ASynchronousDongleCheck()
@@ -66,9 +68,17 @@ internal sealed class ASynchronousDongleCheck : ISynchronousDongleCheck
 		{
 		}
 
-		lock (syncRoot)
-			boxes = found;
+		string[] foundSerialNumbers = found?.Select(box => box.GetSerialNumber()).ToArray();
+		bool changed;
 
-		Complete?.Invoke(this, EventArgs.Empty);
+		lock (syncRoot)
+		{
+			changed = foundSerialNumbers == null || serialNumbers == null ? foundSerialNumbers != serialNumbers : !foundSerialNumbers.SequenceEqual(serialNumbers);
+			boxes = found;
+			serialNumbers = foundSerialNumbers;
+		}
+
+		if (changed)
+			Complete?.Invoke(this, EventArgs.Empty);
 	}
 }

@@ -13,21 +13,38 @@ namespace Lorvirix.Tests
             new LicenseCode("PRODUCT", "VENDOR-" + Guid.NewGuid(), "EVALCODE", true, alternateProductCodes);
 
         [Fact]
-        public void TheLicenceCheckRefusesCodesAndKeepsThePreviousOne()
+        public void TheLicenceCheckRefusesCodesAndKeepsTheStoredOne()
         {
-            using (var code = NewLicenseCode("ALTERNATE"))
+            // A code stored where the code licence keeps it by default, under a key named from the vendor code.
+            string vendorCode = "VENDOR-" + Guid.NewGuid();
+            string subKey;
+            using (var sha = SHA256.Create())
+                subKey = @"Software\Licenses\" + string.Concat(sha.ComputeHash(Encoding.UTF8.GetBytes(vendorCode)).Take(8).Select(b => b.ToString("X2")));
+            using (var key = Windows.Registry.CurrentUser.CreateSubKey(subKey))
+                key.SetValue(null, "STOREDCODE");
+            try
             {
-                string previous = code.Value;
+                using (var code = new LicenseCode("PRODUCT", vendorCode, "EVALCODE", true, "ALTERNATE"))
+                {
+                    string storage = code.Storage;
+                    Assert.Equal("STOREDCODE", code.Value);
 
-                Assert.False(code.Validate("SOMECODE"));
-                Assert.False(code.Apply("SOMECODE"));
-                Assert.Equal(previous, code.Value);
-                Assert.Equal("EVALCODE", code.EvaluationValue);
-                Assert.StartsWith("VENDOR-", code.ValidationKey);
-                Assert.Null(Windows.Registry.OpenKey(code.Storage));
-                Assert.False(code.IsValid);
-                Assert.NotEqual((LicenseStatus)0, code.Status);
-                Assert.Null(code.GetFallbackEvaluationLicenseCode());
+                    Assert.False(code.Validate("SOMECODE"));
+                    Assert.False(code.Apply("SOMECODE"));
+                    Assert.Equal("STOREDCODE", code.Value);
+                    Assert.Equal(storage, code.Storage);
+                    Assert.Equal("EVALCODE", code.EvaluationValue);
+                    Assert.StartsWith("VENDOR-", code.ValidationKey);
+                    Assert.False(code.IsValid);
+                    Assert.NotEqual((LicenseStatus)0, code.Status);
+                    Assert.Null(code.GetFallbackEvaluationLicenseCode());
+                }
+                using (var again = new LicenseCode("PRODUCT", vendorCode, "EVALCODE", true))
+                    Assert.Equal("STOREDCODE", again.Value);
+            }
+            finally
+            {
+                Windows.Registry.CurrentUser.DeleteSubKeyTree(subKey, false);
             }
         }
 

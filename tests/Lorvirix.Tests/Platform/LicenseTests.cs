@@ -1,6 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace Lorvirix.Tests
@@ -27,6 +28,26 @@ namespace Lorvirix.Tests
 
                 license.Refresh();
                 Assert.Same(license, sender);
+            }
+        }
+
+        [Fact]
+        public void RefreshingTheDongleWhileItsWatcherLooksAgainNeitherHangsNorRaisesChangesOfItsOwn()
+        {
+            using (var dongle = new LicenseDongle(1))
+            using (var license = new License(typeof(LicenseTests).Assembly, dongle))
+            {
+                int changes = 0, refreshes = 0;
+                license.Changed += (s, e) => changes++;
+                var loop = new Thread(() =>
+                {
+                    for (var end = DateTime.UtcNow.AddSeconds(6); DateTime.UtcNow < end; refreshes++)
+                        dongle.Refresh();
+                }) { IsBackground = true };
+                loop.Start();
+
+                Assert.True(loop.Join(TimeSpan.FromSeconds(20)));
+                Assert.Equal(refreshes, changes);
             }
         }
 

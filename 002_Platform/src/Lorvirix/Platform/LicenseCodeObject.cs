@@ -305,7 +305,7 @@ namespace Lorvirix.Platform
             EventArgs e
         )
         {
-            this.OnChanged(EventArgs.Empty);
+            this.OnExpired(EventArgs.Empty);
         }
 
         #region Load/Save/Remove stuff
