@@ -363,7 +363,6 @@ namespace Lorvirix
         /// </summary>
         public static TDelegate CreateDelegate<TDelegate>(MethodInfo method, object target) where TDelegate : Delegate
         {
-            Guard.DenyNull(method, nameof(method));
             return (TDelegate)Delegate.CreateDelegate(typeof(TDelegate), target, method);
         }
 

@@ -12,7 +12,6 @@ namespace Lorvirix.ComponentModel
 
         public EnumEnumerator(Enum<T> value)
         {
-            Guard.DenyNull(value, nameof(value));
             this.members = value.Members.GetEnumerator();
         }
 

@@ -8,13 +8,13 @@ namespace Lorvirix.Configuration
         private object defaultValue;
         private string name;
 
-        /// <summary>
-        /// Chains to a parameterless constructor declared in another part of this partial class.
-        /// </summary>
         public RegistryValueAttribute()
         {
         }
 
+        /// <summary>
+        /// Chains to a parameterless constructor declared in another part of this partial class.
+        /// </summary>
         public RegistryValueAttribute(string name) : this()
         {
             this.name = name;

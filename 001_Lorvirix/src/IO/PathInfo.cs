@@ -7,7 +7,6 @@ namespace Lorvirix.IO
     {
         public PathInfo(string path)
         {
-            Guard.DenyNullOrEmpty(path, nameof(path));
             this.Path = path;
         }
 

@@ -13,7 +13,6 @@ namespace Lorvirix.Reflection
 
         public AssemblyInfo(Assembly assembly)
         {
-            Guard.DenyNull(assembly, nameof(assembly));
             this.assembly = assembly;
         }
 

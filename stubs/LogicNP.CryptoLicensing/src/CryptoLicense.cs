@@ -4,8 +4,6 @@
 // storage and the user-data parsing work for real.
 using System;
 using System.Collections;
-using System.IO;
-using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -14,7 +12,7 @@ using Microsoft.Win32;
 namespace LogicNP.CryptoLicensing
 {
     /// <summary>
-    /// A licence code with its validation key and its storage (registry, file or isolated storage).
+    /// A licence code with its validation key and its storage in the registry.
     /// </summary>
     public class CryptoLicense : IDisposable
     {
@@ -61,19 +59,9 @@ namespace LogicNP.CryptoLicensing
             using (var sha = SHA256.Create())
                 IsolatedStoragePath = string.Concat(sha.ComputeHash(Encoding.UTF8.GetBytes(validationKey ?? string.Empty)).Take(8).Select(b => b.ToString("X2")));
             RegistryStoragePath = @"HKEY_CURRENT_USER\Software\Licenses\" + IsolatedStoragePath;
-            FileStoragePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), IsolatedStoragePath + ".lic");
 
-            if (!string.IsNullOrEmpty(storagePath))
-            {
-                if (storageMode == LicenseStorageMode.ToFile)
-                    FileStoragePath = storagePath;
-                else if (storageMode == LicenseStorageMode.ToRegistry)
-                    RegistryStoragePath = storagePath;
-                else if (storageMode == LicenseStorageMode.FromAssembly)
-                    AssemblyStoragePath = storagePath;
-                else if (storageMode == LicenseStorageMode.ToIsolatedStorage)
-                    IsolatedStoragePath = storagePath;
-            }
+            if (!string.IsNullOrEmpty(storagePath) && storageMode == LicenseStorageMode.ToRegistry)
+                RegistryStoragePath = storagePath;
 
             ResetStatus();
         }
@@ -262,7 +250,7 @@ namespace LogicNP.CryptoLicensing
             if (code == null)
                 return false;
 
-            LicenseCode = code as string ?? Encoding.UTF8.GetString((byte[])code);
+            LicenseCode = (string)code;
             return true;
         }
 
@@ -280,20 +268,6 @@ namespace LogicNP.CryptoLicensing
             {
                 case LicenseStorageMode.ToRegistry:
                     OpenHive(RegistryStoragePath, out string subKey).DeleteSubKeyTree(subKey, false);
-                    return true;
-                case LicenseStorageMode.ToFile:
-                    foreach (string name in new[] { string.Empty, CustomInfoName, EvaluationInfoName })
-                        File.Delete(FileStoragePath + Suffix(name));
-                    return true;
-                case LicenseStorageMode.ToIsolatedStorage:
-                    using (var store = IsolatedStorageFile.GetUserStoreForAssembly())
-                    {
-                        foreach (string name in new[] { string.Empty, CustomInfoName, EvaluationInfoName })
-                        {
-                            if (store.FileExists(IsolatedStoragePath + Suffix(name)))
-                                store.DeleteFile(IsolatedStoragePath + Suffix(name));
-                        }
-                    }
                     return true;
                 default:
                     return false;
@@ -330,11 +304,6 @@ namespace LogicNP.CryptoLicensing
         {
         }
 
-        private static string Suffix(string name)
-        {
-            return name.Length == 0 ? string.Empty : "." + name;
-        }
-
         /// <summary>
         /// The hive named before the first backslash (HKEY_CURRENT_USER or HKCU and so on; the current user's when none is named).
         /// </summary>
@@ -364,21 +333,6 @@ namespace LogicNP.CryptoLicensing
                 case LicenseStorageMode.ToRegistry:
                     using (RegistryKey key = OpenHive(RegistryStoragePath, out string subKey).OpenSubKey(subKey, false))
                         return key?.GetValue(name);
-                case LicenseStorageMode.ToFile:
-                    string path = FileStoragePath + Suffix(name);
-                    return File.Exists(path) ? File.ReadAllBytes(path) : null;
-                case LicenseStorageMode.ToIsolatedStorage:
-                    using (var store = IsolatedStorageFile.GetUserStoreForAssembly())
-                    {
-                        if (!store.FileExists(IsolatedStoragePath + Suffix(name)))
-                            return null;
-                        using (var stream = store.OpenFile(IsolatedStoragePath + Suffix(name), FileMode.Open, FileAccess.Read))
-                        using (var bytes = new MemoryStream())
-                        {
-                            stream.CopyTo(bytes);
-                            return bytes.ToArray();
-                        }
-                    }
                 default:
                     return null;
             }
@@ -386,21 +340,11 @@ namespace LogicNP.CryptoLicensing
 
         private bool Write(string name, object value)
         {
-            byte[] bytes = value as byte[] ?? Encoding.UTF8.GetBytes((string)value);
-
             switch (StorageMode)
             {
                 case LicenseStorageMode.ToRegistry:
                     using (RegistryKey key = OpenHive(RegistryStoragePath, out string subKey).CreateSubKey(subKey))
                         key.SetValue(name, value);
-                    return true;
-                case LicenseStorageMode.ToFile:
-                    File.WriteAllBytes(FileStoragePath + Suffix(name), bytes);
-                    return true;
-                case LicenseStorageMode.ToIsolatedStorage:
-                    using (var store = IsolatedStorageFile.GetUserStoreForAssembly())
-                    using (var stream = store.OpenFile(IsolatedStoragePath + Suffix(name), FileMode.Create, FileAccess.Write))
-                        stream.Write(bytes, 0, bytes.Length);
                     return true;
                 default:
                     return false;

@@ -8,12 +8,5 @@ namespace Lorvirix.Drawing
 	/// </summary>
 	public class ColorCollection : Collection<Color>
 	{
-		/// <summary>Copies the colours into a new array.</summary>
-		public Color[] ToArray()
-		{
-			var colors = new Color[this.Count];
-			this.CopyTo(colors, 0);
-			return colors;
-		}
 	}
 }
