@@ -112,6 +112,24 @@ namespace Lorvirix.Tests
         }
 
         [Fact]
+        public void MessageDialogOverAnOwnerReturnsTheClickedButton()
+        {
+            var results = Ui.Run(() =>
+            {
+                using (var owner = new Form())
+                {
+                    owner.Show();
+                    Ui.OnNextForm(box => Ui.Click(box, "Yes"));
+                    var question = MessageDialog.ShowQuestion(owner, "Title", "Proceed?");
+                    Ui.OnNextForm(box => Ui.Click(box, "OK"));
+                    return new[] { question, MessageDialog.ShowError(owner, "Title", "Failed.") };
+                }
+            });
+
+            Assert.Equal(new[] { MessageDialogResult.Yes, MessageDialogResult.OK }, results);
+        }
+
+        [Fact]
         public void AboutDialogWithoutALicenseShowsTheNoLicenseText()
         {
             var shown = Ui.Run(() =>

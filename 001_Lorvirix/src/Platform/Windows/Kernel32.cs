@@ -15,10 +15,9 @@ namespace Lorvirix.Platform.Windows
 		/// </summary>
 		public static void AttachConsole()
 		{
-			// ExistsConsole returns True when there is no console window, so this attaches to the
-			// parent process's console (-1 is ATTACH_PARENT_PROCESS) only when the caller has
-			// none; the result of AttachConsole is ignored.
-			if (Kernel32.ExistsConsole())
+			// Attaches to the parent process's console (-1 is ATTACH_PARENT_PROCESS) only when the
+			// caller has no console window; the result of AttachConsole is ignored.
+			if (!Kernel32.ExistsConsole())
 				Win32Api.AttachConsole(-1);
 		}
 		/// <summary>
@@ -27,8 +26,8 @@ namespace Lorvirix.Platform.Windows
 		/// <returns>True, wenn ein Konsolenfenster exisitert, anderenfalls False.</returns>
 		public static bool ExistsConsole()
 		{
-			// True when GetConsoleWindow returns zero, meaning no console window exists.
-			return (Win32Api.GetConsoleWindow() == IntPtr.Zero);
+			// GetConsoleWindow returns zero when no console window exists.
+			return (Win32Api.GetConsoleWindow() != IntPtr.Zero);
 		}
 		/// <summary>
 		/// Trennt das Konsolenfenster des Aufrufers von seinem Terminal.

@@ -11,6 +11,13 @@ namespace Lorvirix.Platform.Windows
 	public sealed class SafeRegistryHandle : SafeHandleZeroOrMinusOneIsInvalid
 	{
 		/// <summary>
+		/// Initialisiert eine neue Instanz der <see cref="SafeRegistryHandle"/>-Klasse, die der Marshaller mit einem zurückgegebenen Handle füllt.
+		/// </summary>
+		[SecurityCritical]
+		public SafeRegistryHandle() : base(true)
+		{
+		}
+		/// <summary>
 		/// Initialisiert eine neue Instanz der <see cref="SafeRegistryHandle"/>-Klasse unter Verwendung des angegebenen Handle.
 		/// </summary>
 		/// <param name="handle">Der zu verwendende Registrierungsschlüsselhandle.</param>
