@@ -10,23 +10,13 @@ namespace Lorvirix
     {
         bool Any();
 
-        IEnumerableHelper<TResult> Cast<TResult>();
-
-        IEnumerableHelper<TResult> Convert<TResult>();
-
-        IEnumerableHelper<object> Convert(Type conversionType);
-
         IEnumerableHelper<T> Distinct();
-
-        T FirstOrDefault();
 
         T FirstOrDefault(Predicate<T> predicate);
 
         IEnumerableHelper<TResult> Select<TResult>(EnumerableHelper.Selector<T, TResult> selector);
 
         T[] ToArray();
-
-        IDictionary<TKey, T> ToDictionary<TKey>(EnumerableHelper.Selector<T, TKey> keySelector);
 
         List<T> ToList();
 

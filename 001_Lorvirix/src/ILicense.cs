@@ -1,6 +1,3 @@
-using System.ComponentModel;
-using System.Reflection;
-
 namespace Lorvirix
 {
     /// <summary>
@@ -16,9 +13,5 @@ namespace Lorvirix
         bool IsFulfilled { get; }
 
         bool IsSupportExpired { get; }
-
-        Assembly Owner { get; }
-
-        ISynchronizeInvoke SynchronizingObject { get; set; }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace Lorvirix
 {
     /// <summary>
@@ -7,22 +5,5 @@ namespace Lorvirix
     /// </summary>
     public interface ILorvirixApplication
     {
-        string ExecutablePath { get; }
-
-        string ProductCompany { get; }
-
-        object ProductIcon { get; }
-
-        ILicense ProductLicense { get; }
-
-        string ProductName { get; }
-
-        ProductRetailer ProductRetailer { get; }
-
-        Version ProductVersion { get; }
-
-        void Exit();
-
-        void Run();
     }
 }

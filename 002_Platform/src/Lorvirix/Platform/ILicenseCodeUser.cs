@@ -1,5 +1,3 @@
-using System;
-
 namespace Lorvirix.Platform
 {
 	/// <summary>
@@ -8,16 +6,5 @@ namespace Lorvirix.Platform
 	/// </summary>
 	internal interface ILicenseCodeUser : ILicenseUser
 	{
-		string ContactFirstName { get; }
-
-		string ContactLastName { get; }
-
-		string SerialNumber { get; }
-
-		DateTime? SupportExpiryDate { get; }
-
-		bool UseNoBranding { get; }
-
-		int Volume { get; }
 	}
 }

@@ -5,8 +5,5 @@ namespace Lorvirix.Platform
 	/// </summary>
 	internal interface ILicenseDongleUser : ILicenseUser
 	{
-		string ContactFirstName { get; }
-
-		string ContactLastName { get; }
 	}
 }
