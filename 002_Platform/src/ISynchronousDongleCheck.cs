@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Keeps track of the dongles plugged in and tells when it has looked again.
+/// Keeps track of the dongles plugged in and tells when they change.
 /// </summary>
 internal interface ISynchronousDongleCheck : IDisposable
 {
