@@ -17,7 +17,6 @@ internal sealed class ASynchronousDongleCheck : ISynchronousDongleCheck
 	private readonly ManualResetEvent stop = new ManualResetEvent(false);
 	private readonly object syncRoot = new object();
 	private BoxAccessor[] boxes;
-	private string[] serialNumbers;
 	private volatile bool isRunning = true;
 
 	public ASynchronousDongleCheck()
@@ -68,17 +67,23 @@ internal sealed class ASynchronousDongleCheck : ISynchronousDongleCheck
 		{
 		}
 
-		string[] foundSerialNumbers = found?.Select(box => box.GetSerialNumber()).ToArray();
 		bool changed;
 
 		lock (syncRoot)
 		{
-			changed = foundSerialNumbers == null || serialNumbers == null ? foundSerialNumbers != serialNumbers : !foundSerialNumbers.SequenceEqual(serialNumbers);
+			changed = SerialNumbers(found) != SerialNumbers(boxes);
 			boxes = found;
-			serialNumbers = foundSerialNumbers;
 		}
 
 		if (changed)
 			Complete?.Invoke(this, EventArgs.Empty);
+	}
+
+	/// <summary>
+	/// The boxes' serial numbers in one text; null when the boxes could not be listed.
+	/// </summary>
+	private static string SerialNumbers(BoxAccessor[] boxes)
+	{
+		return boxes == null ? null : string.Join("\0", boxes.Select(box => box.GetSerialNumber()));
 	}
 }
