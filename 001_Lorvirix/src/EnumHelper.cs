@@ -36,9 +36,8 @@ namespace Lorvirix
         {
             enumValue = Enum.GetValues(enumType).GetValue(0);
 
-            // Name checks always ignore case, so with ignoreCase false a wrong-case name passes
-            // here and Parse then throws.
-            if (IsDefined(enumType, value) == false)
+            // IsDefined ignores case, so with ignoreCase false the name is also checked as written.
+            if (IsDefined(enumType, value) == false || (ignoreCase == false && Enum.IsDefined(enumType, value) == false))
                 return false;
 
             enumValue = Parse(enumType, value, ignoreCase);

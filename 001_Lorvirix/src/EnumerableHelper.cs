@@ -24,10 +24,10 @@ namespace Lorvirix
             if (source is ICollection collection)
                 return collection.Count > 0;
 
-            // The enumerator is not disposed, and at most one element is pulled. Any side effects
-            // of producing that element take place.
-            IEnumerator<TSource> enumerator = source.GetEnumerator();
-            return enumerator.MoveNext();
+            // At most one element is pulled, and the enumerator is disposed. Any side effects of
+            // producing that element take place.
+            using (IEnumerator<TSource> enumerator = source.GetEnumerator())
+                return enumerator.MoveNext();
         }
 
         public static IEnumerableHelper<TResult> Cast<TResult>(IEnumerable source)
@@ -88,9 +88,9 @@ namespace Lorvirix
             if (source is IList list)
                 return list.Count > 0 ? (TSource)list[0] : default(TSource);
 
-            IEnumerator<TSource> enumerator = source.GetEnumerator();
-            if (enumerator.MoveNext())
-                return enumerator.Current;
+            using (IEnumerator<TSource> enumerator = source.GetEnumerator())
+                if (enumerator.MoveNext())
+                    return enumerator.Current;
 
             return default(TSource);
         }

@@ -1,10 +1,12 @@
 namespace Lorvirix
 {
     using System;
-    using System.Collections.Generic;
+    using System.Collections.Concurrent;
     using System.Diagnostics;
     using System.IO;
+    using System.Linq;
     using System.Reflection;
+    using System.Text.RegularExpressions;
     using System.Threading;
     using Lorvirix.Reflection;
 
@@ -15,22 +17,19 @@ namespace Lorvirix
     public abstract class LorvirixApplication : ILorvirixApplication
     {
         /// <summary>
-        /// Keyed by managed thread id. Access is unsynchronised, and entries are never removed, so
-        /// a thread can construct only one instance for the life of the process.
+        /// Keyed by managed thread id, safe for concurrent access. Entries are never removed, so a
+        /// thread can construct only one instance for the life of the process.
         /// </summary>
-        private static Dictionary<Int32, LorvirixApplication> instances = new Dictionary<Int32, LorvirixApplication>();
+        private static ConcurrentDictionary<Int32, LorvirixApplication> instances = new ConcurrentDictionary<Int32, LorvirixApplication>();
         private static LorvirixApplication root;
         private AssemblyInfo assemblyInfo;
         private EventLog eventLog;
 
         protected LorvirixApplication()
         {
-            // Only the first instance ever becomes root. Later instances on other threads never
-            // replace it, even when their product data differs.
-            if (LorvirixApplication.root == null)
-            {
-                LorvirixApplication.root = this;
-            }
+            // Only the first instance ever becomes root, also when threads construct at once. Later
+            // instances on other threads never replace it, even when their product data differs.
+            Interlocked.CompareExchange(ref LorvirixApplication.root, this, null);
 
             Int32 threadId = Thread.CurrentThread.ManagedThreadId;
 
@@ -41,7 +40,7 @@ namespace Lorvirix
                 throw new InvalidOperationException();
             }
 
-            LorvirixApplication.instances.Add(threadId, this);
+            LorvirixApplication.instances.TryAdd(threadId, this);
             // GetEntryAssembly is null when the process was not started from a managed executable,
             // for example in some hosted or test runners. The calling assembly is then used
             // instead.
@@ -232,7 +231,10 @@ namespace Lorvirix
         {
             get
             {
-                return Process.GetCurrentProcess().MainModule.FileName;
+                using (Process process = Process.GetCurrentProcess())
+                {
+                    return process.MainModule.FileName;
+                }
             }
         }
 
@@ -303,9 +305,10 @@ namespace Lorvirix
         {
             // The process module path is used when no root exists or Path yields null.
             String path = LorvirixApplication.Path ?? Process.GetCurrentProcess().MainModule.FileName;
-            // Arguments are joined with single spaces and no quoting, so an argument that contains
-            // spaces splits into several arguments in the new process.
-            return Process.Start(path, String.Join(" ", arguments));
+            // Each argument is quoted, with its quotes and the backslashes before them or the end
+            // escaped, so an argument that contains spaces stays one argument in the new process.
+            return Process.Start(path, String.Join(" ", arguments.Select(argument =>
+                "\"" + Regex.Replace(argument, @"(\\*)(""|\z)", match => match.Groups[1].Value + match.Value.Replace("\"", "\\\"")) + "\"")));
         }
 
         public void Exit()

@@ -35,10 +35,10 @@ namespace Lorvirix
 				return (T)((ICloneable)instance).Clone();
 
 			Type type = instance.GetType();
-			// Uses the runtime type, not T, so a derived instance is rebuilt as the derived type;
-			// this throws a NullReferenceException if that type has no public parameterless
-			// constructor.
-			var clone = (T)type.GetConstructor(Type.EmptyTypes).Invoke(null);
+			// Uses the runtime type, not T, so a derived instance is rebuilt as the derived type; a
+			// value type is copied into a box, so its fields can be set. This throws a
+			// MissingMethodException if a class has no public parameterless constructor.
+			object clone = Activator.CreateInstance(type);
 			// Each class up the hierarchy gives its own fields, so private fields of base classes
 			// are copied too.
 			for (Type declaringType = type; declaringType != null; declaringType = declaringType.BaseType)
@@ -73,7 +73,7 @@ namespace Lorvirix
 				field.SetValue(clone, value);
 			}
 
-			return clone;
+			return (T)clone;
 		}
 		/// <summary>
 		/// Wandelt eine <see cref="T:System.Object"/>-Instanz in seine <see cref="T:System.String"/>-Repräsentation unter Berücksichtigung der invarianten Sprachkultur um.

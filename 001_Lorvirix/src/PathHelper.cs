@@ -1,5 +1,6 @@
 namespace Lorvirix
 {
+	using System;
 	using System.Text.RegularExpressions;
 
 	/// <summary>
@@ -16,11 +17,15 @@ namespace Lorvirix
 		{
 			if (string.IsNullOrEmpty(filePath))
 				return filePath;
-			// Matches a drive letter followed by two separators with the shortest text between
-			// them; for "C:\Program Files\App\a.txt" the last captured group is "\App" or similar,
-			// so the output depends only on the second segment, not on an actual folder variable.
+			// Only a drive letter followed by two separators can start with a folder variable's
+			// path; "C:\Program Files\App\a.txt" becomes "%ProgramFiles%\App\a.txt".
 			if (Regex.IsMatch(filePath, @"^[a-zA-Z]:((\\|//).*?){2}"))
-				return Regex.Replace(filePath, @"^[a-zA-Z]:((\\|//).*?){2}", @"%\1 ");
+				foreach (string variable in new[] { "%ProgramFiles%", "%AppData%" })
+				{
+					string folder = Environment.ExpandEnvironmentVariables(variable);
+					if (filePath.StartsWith(folder, StringComparison.OrdinalIgnoreCase))
+						return variable + filePath.Substring(folder.Length);
+				}
 			return filePath;
 		}
 	}

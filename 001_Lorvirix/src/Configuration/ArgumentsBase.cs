@@ -238,7 +238,8 @@ namespace Lorvirix.Configuration
          {
             value = EnumHelper.Parse(type, argumentValue, true);
          }
-         else if (argumentValue != null)
+         // An enum name that is not defined, e.g. a typo, keeps the default.
+         else if (argumentValue != null && !isEnum)
          {
             value = Convert.ChangeType(argumentValue, type);
          }

@@ -54,9 +54,8 @@ namespace Lorvirix.Configuration
       /// <summary>Gets a value indicating whether the value is the default value set by property attribute (<see cref="DefaultArgumentValueAttribute"/>).</summary>
       public bool IsDefault
       {
-         // Compares references, so boxed value types such as false or an enum are never equal
-         // unless the same box is stored; for strings this is reference equality too.
-         get { return this.property.DefaultValue == this.value; }
+         // Compares by value, so an equal boxed value type or string counts as the default.
+         get { return object.Equals(this.property.DefaultValue, this.value); }
       }
 
       /// <summary>Gets a value indicating whether the value was used due to no argument name given and the property was marked as <see cref="DefaultArgumentAttribute"/>.</summary>

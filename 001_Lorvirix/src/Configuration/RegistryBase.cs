@@ -204,7 +204,7 @@ namespace Lorvirix.Configuration
             {
                var propertyValueName = propertyValue.Property.ValueName ?? propertyValue.Property.Name;
 
-               // A value equal to its default, by reference, is removed rather than written, so
+               // A value equal to its default is removed rather than written, so
                // the registry keeps only changes.
                if (propertyValue.IsDefault)
                {

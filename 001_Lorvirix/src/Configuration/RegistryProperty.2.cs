@@ -20,10 +20,9 @@ namespace Lorvirix.Configuration
         }
 
         /// <summary>
-        /// Reference comparison on object: boxed value types equal to the default still count as
-        /// not default.
+        /// Compares by value, so an equal boxed value type or string counts as the default.
         /// </summary>
-        public bool IsDefault { get { return this.property.DefaultValue == this.value; } }
+        public bool IsDefault { get { return object.Equals(this.property.DefaultValue, this.value); } }
 
         public RegistryProperty Property { get { return this.property; } }
 

@@ -57,6 +57,12 @@ namespace Lorvirix.Tests
                 process.WaitForExit();
                 Assert.Equal(0, process.ExitCode);
             }
+            application.Executable = "/bin/sh";
+            using (var process = LorvirixApplication.Start("-c", "exit 3"))
+            {
+                process.WaitForExit();
+                Assert.Equal(3, process.ExitCode);
+            }
             application.Executable = " ";
             Assert.True(File.Exists(LorvirixApplication.Path), LorvirixApplication.Path);
 

@@ -43,6 +43,7 @@ namespace Lorvirix.Tests
             Assert.Null(arguments.RemoveLicenseCode);
             Assert.Equal(3, arguments.Count);
             Assert.Null(arguments.GetValue("ShowHelp"));
+            Assert.True(new SampleArguments("/count=3").GetValue("Count").IsDefault);
         }
 
         [Fact]
@@ -75,6 +76,7 @@ namespace Lorvirix.Tests
 
             Assert.Equal("FIRST", arguments.ApplyLicenseCode);
             Assert.Null(arguments.GetValue("unknown"));
+            Assert.Equal(Verbosity.None, new SampleArguments("/verbose=typo").Verbosity);
             Assert.Throws<KeyNotFoundException>(() => arguments["unknown"]);
         }
     }

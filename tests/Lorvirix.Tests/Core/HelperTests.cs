@@ -86,8 +86,10 @@ namespace Lorvirix.Tests
             Assert.Equal("text", element.Value<string>());
             Assert.True(EnumHelper.TryParse(typeof(Codepage), "oemus", out object page));
             Assert.Equal(437, (int)(Codepage)page);
-            Assert.StartsWith("%", PathHelper.GetCompactPath(@"C:\Program Files\App\a.txt"));
-            Assert.EndsWith(@"App\a.txt", PathHelper.GetCompactPath(@"C:\Program Files\App\a.txt"));
+            Assert.False(EnumHelper.TryParse(typeof(Codepage), "oemus", out page, false));
+            Environment.SetEnvironmentVariable("ProgramFiles", @"C:\Program Files");
+            Assert.Equal(@"%ProgramFiles%\App\a.txt", PathHelper.GetCompactPath(@"C:\Program Files\App\a.txt"));
+            Assert.Equal(@"D:\Data\App\a.txt", PathHelper.GetCompactPath(@"D:\Data\App\a.txt"));
             Assert.Equal("/usr/a.txt", PathHelper.GetCompactPath("/usr/a.txt"));
             Assert.Equal("secret", SecureStringHelper.ToSystemString(StringHelper.ToSecureString("secret")));
             Assert.Null(StringHelper.TrimToNull("  "));

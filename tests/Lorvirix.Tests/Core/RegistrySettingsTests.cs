@@ -37,8 +37,13 @@ namespace Lorvirix.Tests
 
             Assert.Equal("Ada", settings.UserName);
             Assert.Equal(Verbosity.Console, settings.Verbosity);
+            settings.Verbosity = Verbosity.None;
+            settings.Save();
             using (RegistryKey key = LorvirixRegistry.OpenKey(@"HKCU\" + KeyPath))
+            {
                 Assert.Equal("Ada", key.GetValue("user.name"));
+                Assert.Null(key.GetValue("Verbosity"));
+            }
         }
 
         [Fact]

@@ -34,9 +34,13 @@ namespace Lorvirix.Diagnostics.Logging
 
             this.stream = this.CreateStream();
 
-            // A missing or read-only stream fails initialisation instead of failing on each write.
+            // A missing or read-only stream fails initialisation instead of failing on each write;
+            // a read-only one is closed first.
             if (this.stream == null || this.stream.CanWrite == false)
+            {
+                this.stream?.Dispose();
                 throw new NotSupportedException();
+            }
 
             this.writer = new StreamWriter(this.stream);
         }

@@ -12,6 +12,7 @@ namespace Lorvirix.Platform.Windows
 		/// Dispose is called.
 		/// </summary>
 		private HookCallback callback;
+		private HookProc hookProc;
 		private IntPtr handle;
 		private HookType type;
 
@@ -21,9 +22,10 @@ namespace Lorvirix.Platform.Windows
 			this.callback = callback;
 			uint threadId = Win32Api.GetCurrentThreadId();
 			// The hook is installed only for the thread that creates the context, with no module
-			// handle. The delegate passed here is not stored in a field, so it can be collected
-			// while the hook is still installed. A failed install leaves handle at zero.
-			this.handle = Win32Api.SetWindowsHookEx(this.type, new HookProc(this.OnHook), IntPtr.Zero, threadId);
+			// handle. The delegate is kept in a field, so it lives as long as the context. A failed
+			// install leaves handle at zero.
+			this.hookProc = new HookProc(this.OnHook);
+			this.handle = Win32Api.SetWindowsHookEx(this.type, this.hookProc, IntPtr.Zero, threadId);
 		}
 		/// <summary>
 		/// Erstellt einen Hakenkontext zu den <see cref="F:Lorvirix.Platform.Windows.Win32Api.Hook"/>-Ereignishandler.

@@ -36,10 +36,7 @@ namespace Lorvirix.Platform.Windows
 		[SecurityCritical]
 		protected override bool ReleaseHandle()
 		{
-			// ReleaseHandle runs once per handle through the SafeHandle release logic; an IsClosed
-			// check here returns True without calling the native function.
-			if (this.IsClosed)
-				return true;
+			// ReleaseHandle runs once per handle through the SafeHandle release logic.
 			// Passes the raw handle: the instance itself cannot be marshalled while it is released.
 			return (Advapi32.CloseRegistryKey(this.handle));
 		}
