@@ -244,15 +244,16 @@ internal sealed class BoxModelCatalog
 	{
 		ArgumentValidator.ValidateNotEmpty(name, ResourceStrings.LookupString(-1276213546));
 
-		// The option is applied to the model found by name before the serial is attached.
+		// The option is applied to the model found by name before the serial is attached. A name
+		// that matches no model gives null, as FromName does.
 		BoxModel model = FromName(name);
 		if (option != 0)
-			model = model.WithOption(option);
+			model = model?.WithOption(option);
 
 		// The serial is the name with its model prefix removed, so a bare model name yields an
 		// empty serial.
 		string serial = StripModelPrefix(name);
-		return (model.WithSerial(serial, flag));
+		return (model?.WithSerial(serial, flag));
 	}
 
 	public static BoxModel FromIdAndSerial(ModelId id, string serial)

@@ -15,10 +15,8 @@ sealed class SafeBoxHandle : SafeHandleZeroOrMinusOneIsInvalid
     [SecurityCritical]
     protected override bool ReleaseHandle()
     {
-        // A handle that is already closed counts as released, so it is not freed twice.
-        if (this.IsClosed)
-            return true;
-
-        return NativeInterop.TryReleaseSafeHandle(this);
+        // The SafeHandle release logic calls this once per handle, so it is not freed twice. The
+        // raw handle is passed: the instance itself cannot be marshalled while it is released.
+        return NativeInterop.TryReleaseIntPtr(this.handle);
     }
 }
