@@ -20,6 +20,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
     private string _licenseSupportExpirationText;
     private string _licenseVolumeText;
     private string _licenseTypeText;
+    private string _versionText;
     private IContainer components;
     private Label labelLicenseProductKey;
     private Label labelLicenseCityZipCode;
@@ -94,6 +95,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         // the labels, so every later refresh formats from the original template rather than from
         // already formatted text.
         _licenseTypeText = labelType.Text;
+        _versionText = labelVersion.Text;
         _licenseUpgradeableText = labelLicenseExpirationDay.Text;
         _licenseRetailerText = labelLicenseRetailer.Text;
         _licenseProductKeyText = labelLicenseProductKey.Text;
@@ -143,17 +145,20 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
     /// </summary>
     private void ShowVersion()
     {
+        // Each refresh starts from the designer template cached in OnLoad.
+        labelVersion.Text = _versionText;
+
         if (Product?.Retailer == ProductRetailer.LorvirixWerk)
         {
             // This branch replaces the designer template entirely with the address lines, so the
             // Format calls below only fill placeholders these strings contain.
-            labelVersion.Text = "LorvirixAboutView_Address1";
+            labelVersion.Text = LocalizationManager.Localize(Lorvirix.Resources.LorvirixAboutView_Address1);
             labelVersion.Text += Environment.NewLine;
-            labelVersion.Text += "LorvirixAboutView_Address2";
+            labelVersion.Text += LocalizationManager.Localize(Lorvirix.Resources.LorvirixAboutView_Address2);
             labelVersion.Text += Environment.NewLine;
-            labelVersion.Text += "LorvirixAboutView_Address3";
+            labelVersion.Text += LocalizationManager.Localize(Lorvirix.Resources.LorvirixAboutView_Address3);
             labelVersion.Text += Environment.NewLine;
-            labelVersion.Text += "LorvirixAboutView_Address4";
+            labelVersion.Text += LocalizationManager.Localize(Lorvirix.Resources.LorvirixAboutView_Address4);
         }
 
         var license = Product?.License;

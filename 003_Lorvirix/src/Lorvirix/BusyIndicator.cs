@@ -51,6 +51,7 @@ namespace Lorvirix
     public class BusyIndicator : IDisposable
     {
         private Control control;
+        private bool isDisposed;
 
         #region Construction
 
@@ -135,8 +136,9 @@ namespace Lorvirix
         protected virtual void Dispose(bool disposing)
         {
             // The UI state is only restored on an explicit Dispose; when called with false nothing
-            // is touched, because controls must not be accessed from the finalizer thread.
-            if (disposing) {
+            // is touched, because controls must not be accessed from the finalizer thread. Only the
+            // first Dispose restores it, so a second one cannot end another indicator's state.
+            if (disposing && !this.isDisposed) {
                 // Leave the busy condition and allow user interaction again.
                 if (this.control == null) {
                     Application.UseWaitCursor = false;
@@ -162,9 +164,8 @@ namespace Lorvirix
                     this.control.Focus();
                 }
 
-                // Cleared so a second Dispose takes the null branch and only resets
-                // Application.UseWaitCursor instead of touching the control again.
                 this.control = null;
+                this.isDisposed = true;
             }
         }
 

@@ -2,7 +2,8 @@ namespace Lorvirix
 {
     /// <summary>
     /// The texts of the licence and about dialogs. The status texts take {0} (days left), {1} (remaining runtime)
-    /// and {2} (expiry date); the "generated on" texts take {0} (first name), {1} (last name) and {2} (date).
+    /// and {2} (expiry date); the "generated on" texts take {0} (first name), {1} (last name) and {2} (date);
+    /// the about dialog's address lines take {0} (product name), {1} (edition), {2} (version) and {3} (year).
     /// </summary>
     internal static class Resources
     {
@@ -59,5 +60,13 @@ namespace Lorvirix
         internal const string LorvirixAboutView_Dongle = "Dongle";
 
         internal const string LorvirixAboutView_Upgradeable = "unlimited";
+
+        internal const string LorvirixAboutView_Address1 = "{0} {1}";
+
+        internal const string LorvirixAboutView_Address2 = "Version: {2}";
+
+        internal const string LorvirixAboutView_Address3 = "Copyright {3} Lorvirix Werk";
+
+        internal const string LorvirixAboutView_Address4 = "All rights reserved.";
     }
 }

@@ -60,12 +60,16 @@ namespace Lorvirix.Tests
                 return WithForm(panel, form =>
                 {
                     panel.ClickItem(1);
-                    return string.Join(",", panel.Items.Select(i => i.Value)) + " at " + string.Join(",", panel.Items.Cast<Control>().Select(c => c.Top))
+                    var repainted = false;
+                    var item = (ListPanelItem)panel.Items[0];
+                    item.Invalidated += (s, e) => repainted = true;
+                    item.BackGradient = new Lorvirix.Drawing.ColorGradientMap();
+                    return "repainted " + repainted + " " + string.Join(",", panel.Items.Select(i => i.Value)) + " at " + string.Join(",", panel.Items.Cast<Control>().Select(c => c.Top))
                         + " selected " + panel.SelectedIndex + " " + panel.SelectedValue + " of " + panel.Items.Count(i => i.IsSelected);
                 });
             });
 
-            Assert.Equal("red,green,blue at 1,153,305 selected 1 green of 1", state);
+            Assert.Equal("repainted True red,green,blue at 1,153,305 selected 1 green of 1", state);
         }
 
         /// <summary>
@@ -101,8 +105,9 @@ namespace Lorvirix.Tests
             {
                 var grid = new DraggableGrid { Dock = DockStyle.Fill, AllowDrop = true, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
                 grid.Columns.Add("name", "Name");
-                foreach (var name in new[] { "a", "b", "c", "d" })
-                    grid.Rows.Add(name);
+                // Row 25 lies below the grid's visible part.
+                for (var index = 0; index < 30; index++)
+                    grid.Rows.Add("row " + index);
                 var result = new List<int>();
                 var entered = false;
                 var queries = 0;
@@ -113,6 +118,7 @@ namespace Lorvirix.Tests
                 return WithForm(grid, form =>
                 {
                     grid.ClearSelection();
+                    grid.Rows[25].Selected = true;
                     grid.Rows[3].Selected = true;
                     grid.Rows[1].Selected = true;
                     var row = grid.GetRowDisplayRectangle(1, true);
@@ -124,7 +130,7 @@ namespace Lorvirix.Tests
                 });
             });
 
-            Assert.Equal(new[] { 1, 3 }, dropped.Rows);
+            Assert.Equal(new[] { 1, 3, 25 }, dropped.Rows);
             Assert.Equal(0, dropped.Selected);
         }
 
@@ -180,14 +186,15 @@ namespace Lorvirix.Tests
                 var panel = new ListPanel { DataSource = values };
                 values.Add("blue");
                 values.RemoveAt(0);
+                values.Insert(0, "white");
                 panel.SelectedValue = "blue";
                 var shown = string.Join(",", panel.Items.Select(i => i.Value)) + " selected " + panel.SelectedValue;
                 panel.DataSource = other;
                 return shown + " now " + string.Join(",", panel.Items.Select(i => i.Value));
             });
 
-            Assert.Equal("green,blue selected blue now one", state);
-            Assert.Equal(new[] { "green", "blue" }, values);
+            Assert.Equal("white,green,blue selected blue now one", state);
+            Assert.Equal(new[] { "white", "green", "blue" }, values);
         }
 
         [Fact]
@@ -203,13 +210,14 @@ namespace Lorvirix.Tests
                 panel.ClickItem(0);
                 var clicked = before + " " + panel.SelectedIndex + " " + changes;
                 panel.Items.Add(new ListPanelItem { Value = "e" });
+                panel.Items.Insert(1, new ListPanelItem { Value = "x" });
                 panel.Items.RemoveAt(0);
                 panel.SelectedValue = new string('d', 1);
                 return clicked + " " + string.Join(",", panel.Items.Select(i => i.Value)) + " selected " + panel.SelectedIndex;
             });
 
-            Assert.Equal("-1 0 1 b,c,d,e selected 2", state);
-            Assert.Equal(new[] { "b", "c", "d", "e" }, values);
+            Assert.Equal("-1 0 1 x,b,c,d,e selected 3", state);
+            Assert.Equal(new[] { "x", "b", "c", "d", "e" }, values);
         }
 
         [Fact]

@@ -130,17 +130,18 @@ namespace Lorvirix.Tests
         }
 
         [Fact]
-        public void AboutDialogWithoutALicenseShowsTheNoLicenseText()
+        public void AboutDialogWithoutALicenseShowsTheNoLicenseTextAndTheVendorsLines()
         {
             var shown = Ui.Run(() =>
             {
                 string[] texts = null;
                 Ui.OnNextForm(form => { texts = Ui.Texts(form); form.Close(); });
-                AboutDialog.Show(null, "Demo", null, ProductRetailer.Lorvirix, new Version(1, 2, 3));
+                AboutDialog.Show(null, "Demo", null, ProductRetailer.LorvirixWerk, new Version(1, 2, 3));
                 return texts;
             });
 
             Assert.Contains("This product is not licensed.", shown);
+            Assert.Contains(shown, t => t.StartsWith("Demo " + Environment.NewLine + "Version: 1.2.3" + Environment.NewLine));
             Assert.DoesNotContain("Ada Lovelace", shown);
         }
 

@@ -16,10 +16,11 @@ namespace Lorvirix.Dialogs
     public static class MessageDialog
     {
         /// <summary>
-        /// Only this message triggers repositioning. By the time the hook sees it, the box has its
-        /// final size, so its rectangle can be measured.
+        /// Only this message triggers repositioning. It is sent to the box itself, not to its
+        /// buttons and text, and by the time the hook sees it, the box has its final size, so its
+        /// rectangle can be measured.
         /// </summary>
-        private const uint WM_SIZE = 0x0005;
+        private const uint WM_INITDIALOG = 0x0110;
 
         public static MessageDialogResult Show( string content )
         {
@@ -319,8 +320,8 @@ namespace Lorvirix.Dialogs
         }
 
         /// <summary>
-        /// Runs for messages seen by the hook while a dialog is open, and recentres the window that
-        /// received WM_SIZE over the owner. lParam points to a CWPRETSTRUCT describing a message
+        /// Runs for messages seen by the hook while a dialog is open, and recentres the dialog that
+        /// received WM_INITDIALOG over the owner. lParam points to a CWPRETSTRUCT describing a message
         /// that has already been processed.
         /// </summary>
         private static void MessageBoxHookCallback( IWin32Window owner, IntPtr lParam )
@@ -329,7 +330,7 @@ namespace Lorvirix.Dialogs
             // callback.
             var msg = ( CWPRETSTRUCT )Marshal.PtrToStructure( lParam, typeof( CWPRETSTRUCT ) );
 
-            if( msg.Message == WM_SIZE )
+            if( msg.Message == WM_INITDIALOG )
             {
                 var ownerRect = System.Drawing.Rectangle.Empty;
                 // GetWindowRectangle fills the Rectangle with left, top, right and bottom. Width

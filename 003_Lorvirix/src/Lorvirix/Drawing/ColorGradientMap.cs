@@ -263,12 +263,21 @@ namespace Lorvirix.Drawing
 				brush = new LinearGradientBrush(rectangle, Color.Black, Color.Black, this.mode);
 			}
 
-			// Assign the interpolation colors
-			brush.InterpolationColors = new ColorBlend(this.GradientStops.Count)
-				{
-					Colors = this.GradientStops.Select(stop => stop.Color).ToArray(),
-					Positions = this.GradientStops.Select(stop => stop.Offset).ToArray()
-				};
+			// Assign the interpolation colors; stops the brush rejects release it before the error
+			// is passed on
+			try
+			{
+				brush.InterpolationColors = new ColorBlend(this.GradientStops.Count)
+					{
+						Colors = this.GradientStops.Select(stop => stop.Color).ToArray(),
+						Positions = this.GradientStops.Select(stop => stop.Offset).ToArray()
+					};
+			}
+			catch
+			{
+				brush.Dispose();
+				throw;
+			}
 
 			// Return the brush
 			return brush;

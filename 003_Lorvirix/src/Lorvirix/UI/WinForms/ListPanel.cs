@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -339,8 +340,14 @@ namespace Lorvirix.UI.WinForms {
 			IList dataSourceAsList = dataSource as IList;
 			
 			if (e.Action == NotifyCollectionChangedAction.Reset) {
-				// Removes every child control, not only those that came from Items.
+				// Removes every child control, not only those that came from Items, and the
+				// selection with the items.
+				foreach (IListPanelItem item in this.Controls.OfType<IListPanelItem>()) {
+					item.IsSelectedChanged -= Item_IsSelectedChanged;
+				}
 				this.Controls.Clear();
+				SelectedIndex = -1;
+				SelectedItem = null;
 				
 				// Changes made to Items directly are mirrored into a bound IList. Changes coming
 				// from the list itself are not, because inUpdate is set.
@@ -360,7 +367,8 @@ namespace Lorvirix.UI.WinForms {
 						}
 						
 						if ((!inUpdate) && (dataSourceAsList != null)) {
-							WriteBack(() => dataSourceAsList.Add(item.Value));
+							// The value goes to the item's own position, so both keep one order.
+							WriteBack(() => dataSourceAsList.Insert(items.IndexOf(item), item.Value));
 						}
 					}
 				}
@@ -448,7 +456,7 @@ namespace Lorvirix.UI.WinForms {
 					}
 				} else if (templateItem != null) {
 					if (e.ListChangedType == ListChangedType.ItemAdded) {
-						items.Add(templateItem.CreateFrom(dataSourceAsBindingList[e.NewIndex]));
+						items.Insert(e.NewIndex, templateItem.CreateFrom(dataSourceAsBindingList[e.NewIndex]));
 					} else if (e.ListChangedType == ListChangedType.ItemDeleted) {
 						// For ItemDeleted, IBindingList reports the removed position in NewIndex.
 						// Other change types, such as ItemChanged, leave Items as they are.

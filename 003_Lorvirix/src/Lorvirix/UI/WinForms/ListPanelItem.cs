@@ -50,7 +50,7 @@ namespace Lorvirix.UI.WinForms {
 			set {
 				if (backGradient != value) {
 					backGradient = value;
-					this.Update();
+					this.Invalidate();
 				}
 			}
 		}

@@ -170,6 +170,7 @@ namespace Lorvirix.UI.WinForms
                     // of 22 pixels give a 66-pixel picture as wide as the grid.
                     _cursor.Height = this.RowTemplate.Height * selectedRowCount;
                     _cursor.Width = this.Width;
+                    _cursor.Image?.Dispose();
                     _cursor.Image = this.GetImageOfSelectedRows();
                     if (this.AllowMultiRowDragDrop)
                     {
@@ -204,11 +205,14 @@ namespace Lorvirix.UI.WinForms
 
         private Image GetRowImage(int rowIndex)
         {
-            var fullImage = new Bitmap(this.Width, this.Height);
+            using var fullImage = new Bitmap(this.Width, this.Height);
             // The whole grid is rendered, then the row's displayed part is cut out and framed with
-            // a one-pixel black border.
+            // a one-pixel black border. A row scrolled out of view has no part inside the grid and
+            // no picture.
             this.DrawToBitmap(fullImage, new Rectangle(Point.Empty, this.Size));
-            var rowRectangle = this.GetRowDisplayRectangle(rowIndex, true);
+            var rowRectangle = Rectangle.Intersect(this.GetRowDisplayRectangle(rowIndex, true), new Rectangle(Point.Empty, this.Size));
+            if (rowRectangle.Width == 0 || rowRectangle.Height == 0)
+                return null;
             var clonedRowImage = fullImage.Clone(rowRectangle, fullImage.PixelFormat);
             using (var graphics = Graphics.FromImage(clonedRowImage))
             {
@@ -226,8 +230,13 @@ namespace Lorvirix.UI.WinForms
                 var point = Point.Empty;
                 foreach (var row in this.SortedSelectedRows())
                 {
-                    graphics.DrawImage(GetRowImage(row.Index), point);
-                    // Row pictures are stacked top to bottom, one template height apart.
+                    using (var rowImage = GetRowImage(row.Index))
+                    {
+                        if (rowImage != null)
+                            graphics.DrawImage(rowImage, point);
+                    }
+                    // Row pictures are stacked top to bottom, one template height apart; a row
+                    // without a picture leaves its place blank.
                     point.Y += rowHeight;
                 }
             }

@@ -59,7 +59,9 @@ namespace Lorvirix.UI.WinForms
                     SetStyle(ControlStyles.SupportsTransparentBackColor, _isTransparent);
                     SetStyle(ControlStyles.OptimizedDoubleBuffer, !_isTransparent);
                     SetStyle(ControlStyles.UserPaint, _isTransparent);
-                    this.BackColor = Color.Transparent;
+                    // Without transparency support only an opaque colour is allowed, so the default
+                    // comes back.
+                    this.BackColor = _isTransparent ? Color.Transparent : Color.Empty;
                     this.Refresh();
                 }
             }
