@@ -205,14 +205,16 @@ namespace Lorvirix.UI.WinForms
 
         private Image GetRowImage(int rowIndex)
         {
-            using var fullImage = new Bitmap(this.Width, this.Height);
-            // The whole grid is rendered, then the row's displayed part is cut out and framed with
-            // a one-pixel black border. A row scrolled out of view has no part inside the grid and
-            // no picture.
-            this.DrawToBitmap(fullImage, new Rectangle(Point.Empty, this.Size));
-            var rowRectangle = Rectangle.Intersect(this.GetRowDisplayRectangle(rowIndex, true), new Rectangle(Point.Empty, this.Size));
+            // A row scrolled out of view has no part inside the grid and no picture, so nothing is
+            // rendered for it.
+            var gridRectangle = new Rectangle(Point.Empty, this.Size);
+            var rowRectangle = Rectangle.Intersect(this.GetRowDisplayRectangle(rowIndex, true), gridRectangle);
             if (rowRectangle.Width == 0 || rowRectangle.Height == 0)
                 return null;
+            using var fullImage = new Bitmap(this.Width, this.Height);
+            // The whole grid is rendered, then the row's displayed part is cut out and framed with
+            // a one-pixel black border.
+            this.DrawToBitmap(fullImage, gridRectangle);
             var clonedRowImage = fullImage.Clone(rowRectangle, fullImage.PixelFormat);
             using (var graphics = Graphics.FromImage(clonedRowImage))
             {
