@@ -7,20 +7,20 @@ sealed class MappingAttribute : Attribute
     /// Kind, Index and Priority are named properties, so they can be set in the attribute usage
     /// itself.
     /// </summary>
-    bp kind;
+    MappingKind kind;
     int index;
     int priority;
-    ak owner;
+    MappingOwner owner;
 
-    public MappingAttribute(ak owner)
+    public MappingAttribute(MappingOwner owner)
     {
         // A priority of -1 stays in place until a value is set, and the kind starts as Integer.
         priority = -1;
         this.owner = owner;
-        kind = bp.Integer;
+        kind = MappingKind.Integer;
     }
 
-    public bp Kind
+    public MappingKind Kind
     {
         get
         {
@@ -56,7 +56,7 @@ sealed class MappingAttribute : Attribute
         }
     }
 
-    public ak GetOwner()
+    public MappingOwner GetOwner()
     {
         return owner;
     }

@@ -1,7 +1,7 @@
 /// <summary>
 /// The kind of value a MappingAttribute maps; Integer is its default.
 /// </summary>
-internal enum bp
+internal enum MappingKind
 {
 	Integer
 }
@@ -9,6 +9,6 @@ internal enum bp
 /// <summary>
 /// The owner a MappingAttribute is given.
 /// </summary>
-internal enum ak
+internal enum MappingOwner
 {
 }
