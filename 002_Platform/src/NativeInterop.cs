@@ -13,14 +13,14 @@ internal static class NativeInterop
         return NativeRegistry.RegCloseKey(handle) == 0;
     }
 
-    public static Boolean TryReleaseSafeHandle(SafeBoxHandle handle)
+    public static Boolean TryReleaseSafeHandle(SafeRegistryHandle handle)
     {
         return NativeRegistry.RegCloseKey(handle) == 0;
     }
 
-    public static SafeBoxHandle OpenHandle(SafeBoxHandle parent, String name, Int32 access)
+    public static SafeRegistryHandle CreateKey(SafeRegistryHandle parent, String name, Int32 access)
     {
-        SafeBoxHandle result = null;
+        SafeRegistryHandle result = null;
         Int32 disposition = 0;
         var attributes = new SecurityAttributes();
 
@@ -34,7 +34,7 @@ internal static class NativeInterop
         return result;
     }
 
-    public static Boolean TryOpenHandle(SafeBoxHandle parent, String name, Int32 access)
+    public static Boolean TryDeleteKey(SafeRegistryHandle parent, String name, Int32 access)
     {
         Int32 result = 0;
 
@@ -52,7 +52,7 @@ internal static class NativeInterop
         return result == 0;
     }
 
-    public static Boolean TryCloseHandle(SafeBoxHandle handle)
+    public static Boolean TryFlushKey(SafeRegistryHandle handle)
     {
         return NativeRegistry.RegFlushKey(handle) == 0;
     }
@@ -61,9 +61,9 @@ internal static class NativeInterop
     /// These two error codes surface as SecurityException. Any other failure yields null through
     /// the invalid-handle check.
     /// </summary>
-    public static SafeBoxHandle OpenHandleOrThrow(SafeBoxHandle parent, String name, Int32 access)
+    public static SafeRegistryHandle OpenKey(SafeRegistryHandle parent, String name, Int32 access)
     {
-        SafeBoxHandle result = null;
+        SafeRegistryHandle result = null;
         Int32 error = NativeRegistry.RegOpenKeyEx(parent, name, 0, access, out result);
 
         if (error == 5 || error == 1346)
@@ -75,7 +75,7 @@ internal static class NativeInterop
         return result;
     }
 
-    public static Int32 QueryStatus(SafeBoxHandle handle)
+    public static Int32 QuerySubKeyCount(SafeRegistryHandle handle)
     {
         Int32 subKeyCount = 0;
         Int32 valueCount = 0;
@@ -90,7 +90,7 @@ internal static class NativeInterop
         return subKeyCount;
     }
 
-    public static Int32 ReadBytes(SafeBoxHandle handle, String name, ref Byte[] data, ref Int32 size)
+    public static Int32 ReadBytes(SafeRegistryHandle handle, String name, ref Byte[] data, ref Int32 size)
     {
         Int32 type = 0;
         Int32 result = NativeRegistry.RegQueryValueEx(handle, name, (Int32[])null, ref type, data, ref size);
@@ -102,7 +102,7 @@ internal static class NativeInterop
         return result;
     }
 
-    public static Int32 ReadChars(SafeBoxHandle handle, String name, ref Char[] data, ref Int32 size)
+    public static Int32 ReadChars(SafeRegistryHandle handle, String name, ref Char[] data, ref Int32 size)
     {
         Int32 type = 0;
         Int32 result = NativeRegistry.RegQueryValueEx(handle, name, (Int32[])null, ref type, data, ref size);
@@ -113,7 +113,7 @@ internal static class NativeInterop
         return result;
     }
 
-    public static Int32 ReadInt32(SafeBoxHandle handle, String name, ref Int32 data, ref Int32 size)
+    public static Int32 ReadInt32(SafeRegistryHandle handle, String name, ref Int32 data, ref Int32 size)
     {
         Int32 type = 0;
         Int32 result = NativeRegistry.RegQueryValueEx(handle, name, (Int32[])null, ref type, ref data, ref size);
@@ -124,7 +124,7 @@ internal static class NativeInterop
         return result;
     }
 
-    public static Int32 ReadInt64(SafeBoxHandle handle, String name, ref Int64 data, ref Int32 size)
+    public static Int32 ReadInt64(SafeRegistryHandle handle, String name, ref Int64 data, ref Int32 size)
     {
         Int32 type = 0;
         Int32 result = NativeRegistry.RegQueryValueEx(handle, name, (Int32[])null, ref type, ref data, ref size);
@@ -139,7 +139,7 @@ internal static class NativeInterop
     /// With a null buffer this only reports type and size. Callers can use the size to allocate
     /// before reading.
     /// </summary>
-    public static Int32 QueryInts(SafeBoxHandle handle, String name, out Int32 type, out Int32 size)
+    public static Int32 QueryValueTypeAndSize(SafeRegistryHandle handle, String name, out Int32 type, out Int32 size)
     {
         type = 0;
         size = 0;
@@ -152,24 +152,24 @@ internal static class NativeInterop
         return result;
     }
 
-    public static Int32 WriteBytes(SafeBoxHandle handle, String name, Int32 type, Byte[] data)
+    public static Int32 WriteBytes(SafeRegistryHandle handle, String name, Int32 type, Byte[] data)
     {
         return NativeRegistry.RegSetValueEx(handle, name, 0, type, data, data.Length);
     }
 
-    public static Int32 WriteString(SafeBoxHandle handle, String name, Int32 type, String data)
+    public static Int32 WriteString(SafeRegistryHandle handle, String name, Int32 type, String data)
     {
         // UTF-16 uses 2 bytes per char, plus 2 for the terminating null: "abc" gives 8. checked
         // throws OverflowException instead of passing a wrapped length.
         return NativeRegistry.RegSetValueEx(handle, name, 0, type, data, checked(data.Length * 2 + 2));
     }
 
-    public static Int32 WriteInt32(SafeBoxHandle handle, String name, Int32 type, Int32 data)
+    public static Int32 WriteInt32(SafeRegistryHandle handle, String name, Int32 type, Int32 data)
     {
         return NativeRegistry.RegSetValueEx(handle, name, 0, type, ref data, 4);
     }
 
-    public static Int32 WriteInt64(SafeBoxHandle handle, String name, Int32 type, Int64 data)
+    public static Int32 WriteInt64(SafeRegistryHandle handle, String name, Int32 type, Int64 data)
     {
         return NativeRegistry.RegSetValueEx(handle, name, 0, type, ref data, 8);
     }

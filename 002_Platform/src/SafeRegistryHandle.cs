@@ -3,10 +3,10 @@ using System;
 using System.Security;
 
 [SecurityCritical]
-sealed class SafeBoxHandle : SafeHandleZeroOrMinusOneIsInvalid
+sealed class SafeRegistryHandle : SafeHandleZeroOrMinusOneIsInvalid
 {
     [SecurityCritical]
-    public SafeBoxHandle(IntPtr rawHandle, bool ownsHandle)
+    public SafeRegistryHandle(IntPtr rawHandle, bool ownsHandle)
         : base(ownsHandle)
     {
         this.SetHandle(rawHandle);
