@@ -18,13 +18,12 @@ static class ArgumentValidator
             // collections inside collections are not walked.
             if (recurseEnumerables)
             {
-                var a = value as IEnumerable;
-                var b = value as IEnumerable;
+                var enumerable = value as IEnumerable;
 
-                if (a != null)
+                if (enumerable != null)
                 {
                     var i = 0;
-                    foreach (var element in b)
+                    foreach (var element in enumerable)
                         ValidateNotNull(element, string.Format("{0}[{1}]", name, i++), false);
                 }
             }

@@ -103,7 +103,7 @@ internal sealed class CryptoboxSession : SessionBase, IDisposable
 		SetContext(new SmarxContext(GetContext().GetSmarx()));
 	}
 
-	protected void DisposeManaged(bool disposing)
+	private void DisposeManaged(bool disposing)
 	{
 		// Nulling the handle makes a second Dispose a no-op.
 		if ((disposing == true) && (this.icryptobox != null))

@@ -1,5 +1,5 @@
 /// <summary>
-/// The obfuscator's table of hidden strings. Its text is unknown, so every id gives an empty string.
+/// The table of hidden strings. Its text is unknown, so every id gives an empty string.
 /// </summary>
 internal static class ResourceStrings
 {

@@ -118,7 +118,7 @@ internal static class TextHelper
 		// Chunks are aligned from the right, so only the first can be short and gets left-padded.
 		// Example: "ABCDEFGHIJ" with size 4 gives count 3 and ends 2, 6, 10, producing "  AB CDEF
 		// GHIJ". Empty text gives an empty string.
-		int count = (int)Math.Ceiling((double)text.Length / (double)size);
+		int count = (int)Math.Ceiling((double)text.Length / size);
 		// Room for each chunk plus one separator.
 		StringBuilder builder = new StringBuilder(count * (size + 1));
 		int start = 0;

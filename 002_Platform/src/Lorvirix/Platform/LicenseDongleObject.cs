@@ -316,7 +316,7 @@ namespace Lorvirix.Platform
 		/// </summary>
 		public void Dispose()
 		{
-			Dispose2(true);
+			Dispose(true);
 			GC.SuppressFinalize(this);
 		}
 
@@ -389,7 +389,7 @@ namespace Lorvirix.Platform
 		/// Releases resources used by the object.
 		/// </summary>
 		/// <param name="disposing">True to release both managed and unmanaged resources, otherwise false to release only unmanaged resources.</param>
-		protected virtual void Dispose2(Boolean disposing)
+		protected virtual void Dispose(Boolean disposing)
 		{
 			if (disposing)
 			{
@@ -437,7 +437,7 @@ namespace Lorvirix.Platform
 		{
 			// The result is not needed here; Load itself records it in m_isLoaded and raises
 			// Changed.
-			Boolean rslt = Load();
+			Load();
 		}
 
 		private Boolean GetDongle(out CryptoboxSession dongle)
