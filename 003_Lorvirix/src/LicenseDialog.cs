@@ -129,7 +129,7 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
 
         return success;
     }
-    void OnLicenseTextChanged(object sender, KeyEventArgs e)
+    void OnLicenseCodeKeyDown(object sender, KeyEventArgs e)
     {
         var textBox = sender as TextBox;
         // Ctrl+A selects all the text, since a multiline TextBox does not do this by itself.
@@ -138,7 +138,7 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
             textBox.SelectAll();
         }
     }
-    void OnTextChanged(object sender, EventArgs e)
+    void OnLicenseCodeTextChanged(object sender, EventArgs e)
     {
         if (sender == _licenseCode)
         {
@@ -164,7 +164,6 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
     }
     void OnButtonClicked(object sender, EventArgs e)
     {
-        string message;
         ILicense license = Product?.License;
         LicenseCode licensecode = null;
         if (license != null)
@@ -177,7 +176,7 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
         {
             if (licensecode != null)
             {
-                using (var indicator = BusyIndicator.Start(_buttonCopyToClipboard))
+                using (BusyIndicator.Start(_buttonCopyToClipboard))
                 {
                     string copyString;
                     try
@@ -195,7 +194,7 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
                     // Clipboard.SetText throws while another process holds the clipboard. It is
                     // tried up to 51 times, 20 ms apart (about one second), before an error is
                     // shown.
-                    int l = 0;
+                    int attempt = 0;
                     while (true)
                     {
                         try
@@ -205,9 +204,9 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
                         }
                         catch (Exception ex) when (ex.CanCatch())
                         {
-                            if (l >= 50)
+                            if (attempt >= 50)
                             {
-                                MessageBox.Show(LocalizationManager.Localize(Lorvirix.Resources.MachineCodeCouldBeCopied) + " " +
+                                MessageBox.Show(LocalizationManager.Localize(Lorvirix.Resources.MachineCodeCouldNotBeCopied) + " " +
                                     Lorvirix.Resources.TryAgainIfProblemPersist + ex.Message,
                                     LorvirixApplication.Name ?? Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 return;
@@ -215,7 +214,7 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
                             else
                                 System.Threading.Thread.Sleep(20);
                         }
-                        ++l;
+                        ++attempt;
                     }
                 }
                 MessageBox.Show(LocalizationManager.Localize(Lorvirix.Resources.MachineCodeCopiedToClipboard), LorvirixApplication.Name ?? Text,
@@ -226,11 +225,10 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
         {
             if (licensecode != null)
             {
-                message = Lorvirix.Resources.RemoveLicense;
-                if (MessageBox.Show(LocalizationManager.Localize(message), LorvirixApplication.Name ?? Text,
+                if (MessageBox.Show(LocalizationManager.Localize(Lorvirix.Resources.RemoveLicense), LorvirixApplication.Name ?? Text,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    using (var indicator = BusyIndicator.Start(_buttonRemoveLicense))
+                    using (BusyIndicator.Start(_buttonRemoveLicense))
                     {
                         RemoveLicense();
                     }
@@ -239,7 +237,7 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
         }
         else if (sender == _buttonActivateProduct && licensecode != null)
         {
-            using (var indicator = BusyIndicator.Start(_buttonActivateProduct))
+            using (BusyIndicator.Start(_buttonActivateProduct))
             {
                 _success = ActivateProduct(_licenseCode.Text);
             }
@@ -529,8 +527,8 @@ internal sealed class LicenseDialog : LorvirixProductView, ILicenseView, IProduc
         _licenseCode.ScrollBars = ScrollBars.Vertical;
         _licenseCode.Size = new Size(360, 57);
         _licenseCode.TabIndex = 3;
-        _licenseCode.TextChanged += new EventHandler(OnTextChanged);
-        _licenseCode.KeyDown += new KeyEventHandler(OnLicenseTextChanged);
+        _licenseCode.TextChanged += new EventHandler(OnLicenseCodeTextChanged);
+        _licenseCode.KeyDown += new KeyEventHandler(OnLicenseCodeKeyDown);
 
         _imageLicenseKey.Anchor = AnchorStyles.Right;
         _imageLicenseKey.Image = (Image)resources.GetObject(StringResolver.GetString(-1495946017));

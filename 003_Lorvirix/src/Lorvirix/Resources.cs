@@ -13,7 +13,7 @@ namespace Lorvirix
 
         internal const string TryAgainIfProblemPersist = "Please try again. If the problem persists, report this error: ";
 
-        internal const string MachineCodeCouldBeCopied = "The machine code could not be copied to the clipboard.";
+        internal const string MachineCodeCouldNotBeCopied = "The machine code could not be copied to the clipboard.";
 
         internal const string MachineCodeCopiedToClipboard = "The machine code has been copied to the clipboard.";
 
