@@ -35,9 +35,9 @@ namespace Lorvirix.Dialogs
             // Localize before the lambda is built, so the hooked call captures the translated text
             // rather than the raw key.
             content = content.Localize();
-            // Owner overloads go through InvokeWithTopMost so the hook is installed only for the
+            // Owner overloads go through InvokeCenteredOnOwner so the hook is installed only for the
             // lifetime of this one call.
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content ) );
         }
 
         public static MessageDialogResult Show( string title, string content )
@@ -51,7 +51,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title ) );
         }
 
         public static MessageDialogResult Show( string title, string content, MessageDialogButtons buttons )
@@ -65,7 +65,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons ) );
         }
 
         public static MessageDialogResult Show( string title, string content, MessageDialogButtons buttons, MessageDialogIcon icon )
@@ -79,7 +79,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, ( MessageBoxIcon )icon ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, ( MessageBoxIcon )icon ) );
         }
 
         public static MessageDialogResult Show( string title, string content, MessageDialogButtons buttons, MessageDialogIcon icon, MessageDialogDefaultButton defaultButton )
@@ -93,7 +93,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, ( MessageBoxIcon )icon, ( MessageBoxDefaultButton )defaultButton ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, ( MessageBoxIcon )icon, ( MessageBoxDefaultButton )defaultButton ) );
         }
 
         public static MessageDialogResult ShowError( string content )
@@ -107,7 +107,7 @@ namespace Lorvirix.Dialogs
         public static MessageDialogResult ShowError( IWin32Window owner, string content )
         {
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error ) );
         }
 
         public static MessageDialogResult ShowError( string title, string content )
@@ -121,7 +121,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, MessageBoxButtons.OK, MessageBoxIcon.Error ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, MessageBoxButtons.OK, MessageBoxIcon.Error ) );
         }
 
         public static MessageDialogResult ShowError( string title, string content, MessageDialogButtons buttons )
@@ -135,7 +135,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Error ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Error ) );
         }
 
         public static MessageDialogResult ShowError( string title, string content, MessageDialogButtons buttons, MessageDialogDefaultButton defaultButton )
@@ -149,7 +149,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Error, ( MessageBoxDefaultButton )defaultButton ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Error, ( MessageBoxDefaultButton )defaultButton ) );
         }
 
         public static MessageDialogResult ShowInformation( string content )
@@ -162,7 +162,7 @@ namespace Lorvirix.Dialogs
         public static MessageDialogResult ShowInformation( IWin32Window owner, string content )
         {
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk ) );
         }
 
         public static MessageDialogResult ShowInformation( string title, string content )
@@ -176,7 +176,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk ) );
         }
 
         public static MessageDialogResult ShowInformation( string title, string content, MessageDialogButtons buttons )
@@ -190,7 +190,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Asterisk ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Asterisk ) );
         }
 
         public static MessageDialogResult ShowInformation( string title, string content, MessageDialogButtons buttons, MessageDialogDefaultButton defaultButton )
@@ -204,7 +204,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Asterisk, ( MessageBoxDefaultButton )defaultButton ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Asterisk, ( MessageBoxDefaultButton )defaultButton ) );
         }
 
         public static MessageDialogResult ShowWarning( string content )
@@ -218,7 +218,7 @@ namespace Lorvirix.Dialogs
         public static MessageDialogResult ShowWarning( IWin32Window owner, string content )
         {
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation ) );
         }
 
         public static MessageDialogResult ShowWarning( string title, string content )
@@ -232,7 +232,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation ) );
         }
 
         public static MessageDialogResult ShowWarning( string title, string content, MessageDialogButtons buttons )
@@ -246,7 +246,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Warning ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Warning ) );
         }
 
         public static MessageDialogResult ShowWarning( string title, string content, MessageDialogButtons buttons, MessageDialogDefaultButton defaultButton )
@@ -260,7 +260,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Warning, ( MessageBoxDefaultButton )defaultButton ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Warning, ( MessageBoxDefaultButton )defaultButton ) );
         }
 
         public static MessageDialogResult ShowQuestion( string content )
@@ -274,7 +274,7 @@ namespace Lorvirix.Dialogs
         public static MessageDialogResult ShowQuestion( IWin32Window owner, string content )
         {
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) );
         }
 
         public static MessageDialogResult ShowQuestion( string title, string content )
@@ -288,7 +288,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) );
         }
 
         public static MessageDialogResult ShowQuestion( string title, string content, MessageDialogButtons buttons )
@@ -302,7 +302,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Question ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Question ) );
         }
 
         public static MessageDialogResult ShowQuestion( string title, string content, MessageDialogButtons buttons, MessageDialogDefaultButton defaultButton )
@@ -316,7 +316,7 @@ namespace Lorvirix.Dialogs
         {
             title   = title.Localize();
             content = content.Localize();
-            return InvokeWithTopMost( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Question, ( MessageBoxDefaultButton )defaultButton ) );
+            return InvokeCenteredOnOwner( owner, () => MessageBox.Show( owner, content, title, ( MessageBoxButtons )buttons, MessageBoxIcon.Question, ( MessageBoxDefaultButton )defaultButton ) );
         }
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace Lorvirix.Dialogs
         /// Shows the dialog with a WH_CALLWNDPROCRET hook active, so the box can be repositioned
         /// once its window is sized. The returned DialogResult is cast to MessageDialogResult.
         /// </summary>
-        private static MessageDialogResult InvokeWithTopMost( IWin32Window owner, Func<DialogResult> invoke )
+        private static MessageDialogResult InvokeCenteredOnOwner( IWin32Window owner, Func<DialogResult> invoke )
         {
             // Disposing the context removes the hook when the modal call returns or throws, so no
             // later window on this thread is moved by it.
