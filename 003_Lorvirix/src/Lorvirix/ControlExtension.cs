@@ -26,10 +26,10 @@ namespace Lorvirix
         {
             // Both delegates are built once for all controls, so each call reaches the
             // DoubleBuffered property directly instead of doing a reflection lookup every time.
-            var set = ReflectionHelper.CreatePropertyDelegates<Control, bool>("DoubleBuffered");
+            var delegates = ReflectionHelper.CreatePropertyDelegates<Control, bool>("DoubleBuffered");
 
-            ControlExtension.getDoubleBuffered = set.GetMethod;
-            ControlExtension.setDoubleBuffered = set.SetMethod;
+            ControlExtension.getDoubleBuffered = delegates.GetMethod;
+            ControlExtension.setDoubleBuffered = delegates.SetMethod;
         }
 
         private static readonly System.Func<Control, bool> getDoubleBuffered;
@@ -84,11 +84,11 @@ namespace Lorvirix
             // The control itself is translated before its descendants. Items that are null are
             // skipped because LocalizeSingle is never given them.
             ControlExtension.LocalizeSingle(control);
-            var childs = from child in control.GetLocalizables()
+            var localizables = from child in control.GetLocalizables()
                          where child != null
                          select child;
 
-            foreach (var child in childs)
+            foreach (var child in localizables)
             {
                 ControlExtension.LocalizeSingle(child);
             }
@@ -104,9 +104,9 @@ namespace Lorvirix
 
             // A WM_SETREDRAW wParam of 1 switches redrawing back on. Reading Handle creates the
             // window handle if it does not exist yet.
-            Message msgSuspendUpdate = Message.Create(control.Handle, (int)WindowMessages.WM_SETREDRAW, new System.IntPtr(1), System.IntPtr.Zero);
+            Message msgResumeUpdate = Message.Create(control.Handle, (int)WindowMessages.WM_SETREDRAW, new System.IntPtr(1), System.IntPtr.Zero);
             NativeWindow window = NativeWindow.FromHandle(control.Handle);
-            window.DefWndProc(ref msgSuspendUpdate);
+            window.DefWndProc(ref msgResumeUpdate);
             // No repaints happened while drawing was off, so the control and all its children are
             // invalidated to show their current state.
             control.Invalidate(true);

@@ -100,8 +100,8 @@ namespace Lorvirix.UI.WinForms {
 			get {
 				Lorvirix.Drawing.ColorGradientMap map = new Lorvirix.Drawing.ColorGradientMap();
 				map.Mode = LinearGradientMode.Vertical;
-				Lorvirix.Drawing.ColorGradientStop stop1 = map.AddStop(0, Color.White);
-				Lorvirix.Drawing.ColorGradientStop stop2 = map.AddStop(1, Color.Silver);
+				map.AddStop(0, Color.White);
+				map.AddStop(1, Color.Silver);
 				return map;
 			}
 		}
