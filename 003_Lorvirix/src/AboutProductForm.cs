@@ -91,7 +91,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
     {
         base.OnLoad(e);
 
-        // Designer texts are format templates; they are cached before the first Refresh overwrites
+        // Designer texts are format templates; they are cached before the first RefreshView overwrites
         // the labels, so every later refresh formats from the original template rather than from
         // already formatted text.
         _licenseTypeText = labelType.Text;
@@ -115,11 +115,11 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         {
             license.Changed += LicenseChanged;
             // Unsubscribing on close stops the licence from keeping a closed form alive and
-            // calling Refresh on disposed controls.
-            FormClosed += (s, o) => license.Changed -= LicenseChanged;
+            // calling RefreshView on disposed controls.
+            FormClosed += (sender, e) => license.Changed -= LicenseChanged;
         }
 
-        Refresh();
+        RefreshView();
     }
 
     /// <summary>
@@ -282,9 +282,9 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         }
         // For retailer products the logo and version text swap vertical positions, so the logo
         // appears where the version text was.
-        var x = labelVersion.Top;
+        var versionTop = labelVersion.Top;
         labelVersion.Top = pictureBoxRetailer.Top;
-        pictureBoxRetailer.Top = x;
+        pictureBoxRetailer.Top = versionTop;
         pictureBoxRetailer.Visible = true;
     }
 
@@ -297,7 +297,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
         {
             // Changed may be raised on a worker thread, so the refresh is marshalled onto the UI
             // thread.
-            Invoke(new Action(Refresh));
+            Invoke(new Action(RefreshView));
         }
         catch (InvalidOperationException)
         {
@@ -317,7 +317,7 @@ sealed class AboutProductForm : LorvirixProductView, IAboutView
     /// <summary>
     /// Refreshs all GUI elements on the view.
     /// </summary>
-    private void Refresh()
+    private void RefreshView()
     {
         ShowApplicationIcon();
         ShowApplicationName();

@@ -32,7 +32,7 @@ partial class ProductSplashView
         this.evaluationPeriodLabel = new System.Windows.Forms.Label();
         this.recommendationPictureBox = new System.Windows.Forms.PictureBox();
         this.recommendationLabel = new System.Windows.Forms.Label();
-        this.closeI18NTimer = new System.Windows.Forms.Timer(this.components);
+        this.closeTimer = new System.Windows.Forms.Timer(this.components);
         this.productIconPictureBox = new System.Windows.Forms.PictureBox();
         this.productNameLabel = new System.Windows.Forms.Label();
         this.reasoningPanel = new System.Windows.Forms.Panel();
@@ -72,10 +72,10 @@ partial class ProductSplashView
         this.recommendationLabel.Text = resources.GetString("recommendationLabel.Text");
         this.recommendationLabel.UseMnemonic = false;
         // 
-        // closeI18NTimer
+        // closeTimer
         // 
-        this.closeI18NTimer.Interval = 5000;
-        this.closeI18NTimer.Tick += new System.EventHandler(this.OnCloseTimerTick);
+        this.closeTimer.Interval = 5000;
+        this.closeTimer.Tick += new System.EventHandler(this.OnCloseTimerTick);
         // 
         // productIconPictureBox
         // 
@@ -142,7 +142,7 @@ partial class ProductSplashView
     private System.Windows.Forms.Label evaluationPeriodLabel;
     private System.Windows.Forms.PictureBox recommendationPictureBox;
     private System.Windows.Forms.Label recommendationLabel;
-    private System.Windows.Forms.Timer closeI18NTimer;
+    private System.Windows.Forms.Timer closeTimer;
     private System.Windows.Forms.PictureBox productIconPictureBox;
     private System.Windows.Forms.Label productNameLabel;
     private System.Windows.Forms.Panel reasoningPanel;

@@ -84,7 +84,7 @@ internal sealed partial class ProductSplashView : LorvirixProductView, IEvaluati
 
         // Started after the texts are set so the five second interval counts from the load; each
         // tick closes the dialog, which ends ShowDialog.
-        this.closeI18NTimer.Start();
+        this.closeTimer.Start();
     }
 
     /// <summary>Paints the background and draws a border around the form.</summary>

@@ -1,5 +1,5 @@
 /// <summary>
-/// The obfuscator's table of hidden strings (control names, texts, a font name and resource keys of the
+/// The table of hidden strings (control names, texts, a font name and resource keys of the
 /// licence dialog). Their text is unknown: every id gives <see cref="string.Empty"/>.
 /// </summary>
 internal static class StringResolver
