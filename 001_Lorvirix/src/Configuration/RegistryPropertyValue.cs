@@ -1,7 +1,5 @@
 namespace Lorvirix.Configuration
 {
-    using System.Collections.ObjectModel;
-
     /// <summary>
     /// Pairs a property with its current value so the value can be compared with the property's
     /// default.
@@ -27,19 +25,5 @@ namespace Lorvirix.Configuration
         public RegistryProperty Property { get { return this.property; } }
 
         public object Value { get { return this.value; } set { this.value = value; } }
-    }
-
-    /// <summary>
-    /// Keyed by the property itself, so one value per property; adding a second raises an
-    /// exception.
-    /// </summary>
-    public class RegistryPropertyValueCollection : KeyedCollection<RegistryProperty, RegistryPropertyValue>
-    {
-        protected override RegistryProperty GetKeyForItem(RegistryPropertyValue item)
-        {
-            Guard.DenyNull(item);
-
-            return item.Property;
-        }
     }
 }
