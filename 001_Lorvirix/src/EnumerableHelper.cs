@@ -222,16 +222,14 @@ namespace Lorvirix
             // with List.Contains, which uses the default equality comparer and costs a linear scan
             // per item, so n items take about n*n/2 comparisons. First occurrences keep their
             // original order.
-            TResult previous = default(TResult);
 
             var accumulator = new List<TResult>();
             foreach (TResult current in source)
             {
-                previous = current;
-                if (accumulator.Contains(previous))
+                if (accumulator.Contains(current))
                     continue;
 
-                accumulator.Add(previous);
+                accumulator.Add(current);
             }
 
             return accumulator;

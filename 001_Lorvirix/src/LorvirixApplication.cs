@@ -63,14 +63,14 @@ namespace Lorvirix
             {
                 // The static product properties all read from root rather than Current, so they
                 // return the first application's values on every thread.
-                LorvirixApplication current = LorvirixApplication.root;
+                LorvirixApplication root = LorvirixApplication.root;
 
-                if (current == null)
+                if (root == null)
                 {
                     return null;
                 }
 
-                return current.ProductCompany;
+                return root.ProductCompany;
             }
         }
 
@@ -93,14 +93,14 @@ namespace Lorvirix
         {
             get
             {
-                LorvirixApplication current = LorvirixApplication.root;
+                LorvirixApplication root = LorvirixApplication.root;
 
-                if (current == null)
+                if (root == null)
                 {
                     return null;
                 }
 
-                return current.ProductIcon;
+                return root.ProductIcon;
             }
         }
 
@@ -108,14 +108,14 @@ namespace Lorvirix
         {
             get
             {
-                LorvirixApplication current = LorvirixApplication.root;
+                LorvirixApplication root = LorvirixApplication.root;
 
-                if (current == null)
+                if (root == null)
                 {
                     return null;
                 }
 
-                return current.ProductLicense;
+                return root.ProductLicense;
             }
         }
 
@@ -123,14 +123,14 @@ namespace Lorvirix
         {
             get
             {
-                LorvirixApplication current = LorvirixApplication.root;
+                LorvirixApplication root = LorvirixApplication.root;
 
-                if (current == null)
+                if (root == null)
                 {
                     return null;
                 }
 
-                return current.ProductName;
+                return root.ProductName;
             }
         }
 
@@ -143,18 +143,18 @@ namespace Lorvirix
             get
             {
                 String executablePath = null;
-                LorvirixApplication current = LorvirixApplication.root;
+                LorvirixApplication root = LorvirixApplication.root;
 
-                if (current != null)
+                if (root != null)
                 {
-                    executablePath = StringHelper.TrimToNull(current.ExecutablePath);
+                    executablePath = StringHelper.TrimToNull(root.ExecutablePath);
 
                     if (executablePath == null)
                     {
-                        if (current.assemblyInfo != null)
+                        if (root.assemblyInfo != null)
                         {
                             // CodeBase is a URI string, so its local path is taken.
-                            executablePath = System.IO.Path.GetFullPath(new Uri(current.assemblyInfo.Assembly.CodeBase).LocalPath);
+                            executablePath = System.IO.Path.GetFullPath(new Uri(root.assemblyInfo.Assembly.CodeBase).LocalPath);
                         }
                     }
                 }
@@ -167,16 +167,16 @@ namespace Lorvirix
         {
             get
             {
-                LorvirixApplication current = LorvirixApplication.root;
+                LorvirixApplication root = LorvirixApplication.root;
 
-                if (current == null)
+                if (root == null)
                 {
                     // With no application constructed yet, this returns the same default that the
                     // instance property returns.
                     return Lorvirix.ProductRetailer.Lorvirix;
                 }
 
-                return current.ProductRetailer;
+                return root.ProductRetailer;
             }
         }
 
@@ -192,14 +192,14 @@ namespace Lorvirix
         {
             get
             {
-                LorvirixApplication current = LorvirixApplication.root;
+                LorvirixApplication root = LorvirixApplication.root;
 
-                if (current == null)
+                if (root == null)
                 {
                     return null;
                 }
 
-                return current.ProductVersion;
+                return root.ProductVersion;
             }
         }
 

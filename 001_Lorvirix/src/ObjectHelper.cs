@@ -52,11 +52,9 @@ namespace Lorvirix
 				else
 					if (value != null)
 					{
-						bool isClass = false;
 						// Value types and strings are copied by assignment; strings are classes
 						// but immutable, and reach the ICloneable branch.
-						isClass = value.GetType().IsClass;
-						if (isClass)
+						if (value.GetType().IsClass)
 						{
 							ICloneable cloneableValue = value as ICloneable;
 							if (cloneableValue != null)

@@ -127,9 +127,9 @@ namespace Lorvirix
 			// The name is replaced only when the attribute exists and its Product is not null; an
 			// empty Product string still replaces it.
 			info.name = productAttribute != null && productAttribute.Product != null ? productAttribute.Product : info.name;
-			var versionAttibute = assembly.GetAttribute<AssemblyFileVersionAttribute>();
-			if (versionAttibute != null && !string.IsNullOrEmpty(versionAttibute.Version))
-				info.version = new Version(versionAttibute.Version);
+			var versionAttribute = assembly.GetAttribute<AssemblyFileVersionAttribute>();
+			if (versionAttribute != null && !string.IsNullOrEmpty(versionAttribute.Version))
+				info.version = new Version(versionAttribute.Version);
 
 			return info;
 		}

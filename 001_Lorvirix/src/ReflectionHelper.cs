@@ -353,9 +353,7 @@ namespace Lorvirix
             // Every delegate type declares an Invoke method whose parameters match the delegate's
             // signature, so this lookup does not fail for a Delegate constraint.
             MethodInfo method = typeof(TDelegate).GetMethod("Invoke");
-            return
-                (from p in method.GetParameters()
-                    select new { p, p.ParameterType }).Select(a => a.ParameterType);
+            return method.GetParameters().Select(p => p.ParameterType);
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Lorvirix
             {
                 return defaultValue;
             }
-            return convert<T>(value, defaultValue);
+            return ConvertValue<T>(value, defaultValue);
         }
 
         public static T Value<T>(this XElement element, T defaultValue = default(T))
@@ -35,10 +35,10 @@ namespace Lorvirix
             {
                 return defaultValue;
             }
-            return convert(s, defaultValue);
+            return ConvertValue(s, defaultValue);
         }
 
-        private static T convert<T>(string s, T defaultValue)
+        private static T ConvertValue<T>(string s, T defaultValue)
         {
             // Nullable types are unwrapped here, so int? converts as int.
             var type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);

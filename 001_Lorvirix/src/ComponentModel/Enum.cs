@@ -27,17 +27,11 @@ namespace Lorvirix.ComponentModel
 
             this.members = new EnumMemberCollection<T>();
             {
-                bool isenum;
                 // Only public fields are listed, and their enum type keeps out anything else; a
                 // repeated value makes CreateItem throw, so enums with aliases cannot be listed.
                 foreach (FieldInfo field in typeof(T).GetFields())
                 {
-                    isenum = false;
-                    Type ft = field.FieldType;
-
-                    isenum = ft.IsEnum;
-
-                    if (isenum)
+                    if (field.FieldType.IsEnum)
                     {
                         this.members.CreateItem(field);
                     }

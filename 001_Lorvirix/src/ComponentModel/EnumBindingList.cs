@@ -21,19 +21,19 @@ namespace Lorvirix.ComponentModel
                 throw new ArgumentException();
             }
 
-            foreach (EnumMember<T> x in new Enum<T>().Members)
+            foreach (EnumMember<T> member in new Enum<T>().Members)
             {
                 // Members without the attribute count as localizable; only an explicit false keeps
                 // the plain name.
-                LocalizableAttribute a = ReflectionHelper.GetAttribute<LocalizableAttribute>(x.Field);
+                LocalizableAttribute attribute = ReflectionHelper.GetAttribute<LocalizableAttribute>(member.Field);
 
-                if (a == null || a.IsLocalizable)
+                if (attribute == null || attribute.IsLocalizable)
                 {
-                    Add(new LocalizableEnumMember<T>(x.Field));
+                    Add(new LocalizableEnumMember<T>(member.Field));
                 }
                 else
                 {
-                    Add(new EnumMember<T>(x.Field));
+                    Add(new EnumMember<T>(member.Field));
                 }
             }
         }

@@ -71,17 +71,11 @@ namespace Lorvirix.ComponentModel
                 throw new ArgumentException();
             }
 
-            bool isenum;
             // GetFields returns only public fields, so the instance value__ field is skipped; each
             // public field of an enum is one of its members.
             foreach (FieldInfo field in typeof(T).GetFields())
             {
-                isenum = false;
-                Type ft = field.FieldType;
-
-                isenum = ft.IsEnum;
-
-                if (isenum)
+                if (field.FieldType.IsEnum)
                 {
                     // Returns the first field with a matching value, so for aliased values the
                     // earlier declared name wins.

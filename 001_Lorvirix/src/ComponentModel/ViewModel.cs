@@ -35,9 +35,9 @@ namespace Lorvirix.ComponentModel
             {
                 // Returns the first stored error; the order of a Dictionary is not defined, so the
                 // one chosen is arbitrary.
-                foreach (var kv in this.propertyErrors.Values)
+                foreach (var error in this.propertyErrors.Values)
                 {
-                    return kv;
+                    return error;
                 }
 
                 return null;

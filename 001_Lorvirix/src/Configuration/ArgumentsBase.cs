@@ -220,9 +220,7 @@ namespace Lorvirix.Configuration
          // its default.
          object value = property.DefaultValue;
          var type = property.PropertyType;
-         var isEnum = false;
-
-         isEnum = type.IsEnum;
+         var isEnum = type.IsEnum;
 
          // Strings take the raw value, which is null when the argument had no value, e.g.
          // "/lic.apply".

@@ -238,8 +238,7 @@ namespace Lorvirix.Configuration
             }
          }
 
-         var registryPropertyValue = new RegistryPropertyValue(property, value);
-         return registryPropertyValue;
+         return new RegistryPropertyValue(property, value);
       }
 
       /// <summary>Gets the registry key for the given hive.</summary>

@@ -12,9 +12,6 @@ namespace Lorvirix.Configuration
         {
         }
 
-        /// <summary>
-        /// Chains to a parameterless constructor declared in another part of this partial class.
-        /// </summary>
         public RegistryValueAttribute(string name) : this()
         {
             this.name = name;

@@ -52,14 +52,14 @@ namespace Lorvirix.Globalization
             // Null or empty text is returned unchanged without asking any provider.
             if (!string.IsNullOrEmpty(value))
             {
-                var ci = Culture;
+                var culture = Culture;
                 // Walk up to the neutral parent, e.g. "de-AT" becomes "de". The invariant check
                 // ends the loop, since the invariant culture's parent is itself.
-                while (!ci.IsNeutralCulture && !ci.Equals(CultureInfo.InvariantCulture)) { ci = ci.Parent; }
+                while (!culture.IsNeutralCulture && !culture.Equals(CultureInfo.InvariantCulture)) { culture = culture.Parent; }
 
                 // Each provider gets the previous provider's output, so list order decides which
                 // replacement wins. A null scope is passed as empty.
-                foreach (ILocalizationProvider provider in providers) { value = provider.Retrieve(scope ?? string.Empty, ci, value); }
+                foreach (ILocalizationProvider provider in providers) { value = provider.Retrieve(scope ?? string.Empty, culture, value); }
             }
 
             return value;

@@ -52,9 +52,7 @@ namespace Lorvirix.Diagnostics.Logging
 
                 fileParts.Add("log");
 
-                string file = Path.Combine(dir, string.Join(".", fileParts));
-
-                return file;
+                return Path.Combine(dir, string.Join(".", fileParts));
             }
         }
 

@@ -28,9 +28,7 @@ namespace Lorvirix.Diagnostics.Logging
 
             // String content becomes the format text; any other content falls back to its
             // ToString, and null content leaves Text null.
-            string text = this.content as string;
-
-            this.text = text;
+            this.text = this.content as string;
             this.arguments = arguments;
 
             if (this.text == null)

@@ -56,36 +56,36 @@ namespace Lorvirix.Diagnostics.Logging
         {
         }
 
-        protected void WriteText(StringBuilder text, LogEntry entry, int identLevel = 1)
+        protected void WriteText(StringBuilder builder, LogEntry entry, int indentLevel = 1)
         {
-            string ident = string.Empty.PadRight(identLevel * 2);
+            string indent = string.Empty.PadRight(indentLevel * 2);
             // Only text given as the content is a composite format string; any other text, such as
             // an exception's message, is written as it is.
             if (entry.IsText)
-                text.AppendFormat(ident + entry.Text, entry.Arguments);
+                builder.AppendFormat(indent + entry.Text, entry.Arguments);
             else
-                text.Append(ident + entry.Text);
-            text.AppendLine();
+                builder.Append(indent + entry.Text);
+            builder.AppendLine();
 
             // Values indent by three spaces per level against two for the text, for example 3
             // against 2 at level 1.
-            ident = ident.PadRight(identLevel * 3);
+            indent = indent.PadRight(indentLevel * 3);
 
             foreach (var value in entry.Values)
             {
-                string text2 = System.Convert.ToString(value.Value);
+                string valueText = System.Convert.ToString(value.Value);
 
                 // Single-line values stay inline; multi-line ones, such as stack traces, get one
                 // indented line each.
-                if (text2.IndexOf(System.Environment.NewLine) == -1)
+                if (valueText.IndexOf(System.Environment.NewLine) == -1)
                 {
-                    text.AppendLine(ident + "{ " + value.Name + " = " + text2 + " }");
+                    builder.AppendLine(indent + "{ " + value.Name + " = " + valueText + " }");
                 }
                 else
                 {
-                    text.AppendLine(ident + "{ " + value.Name + " = ");
+                    builder.AppendLine(indent + "{ " + value.Name + " = ");
 
-                    using (StringReader reader = new StringReader(text2))
+                    using (StringReader reader = new StringReader(valueText))
                     {
                         string line = reader.ReadLine();
 
@@ -93,19 +93,19 @@ namespace Lorvirix.Diagnostics.Logging
                         // the loop.
                         do
                         {
-                            text.AppendLine(ident + line);
+                            builder.AppendLine(indent + line);
                             line = reader.ReadLine();
                         } while (line != null);
                     }
 
-                    text.AppendLine(ident + " }");
+                    builder.AppendLine(indent + " }");
                 }
             }
 
             // Children are written after their own values, one level deeper.
             foreach (var innerEntry in entry.Entries)
             {
-                this.WriteText(text, innerEntry, identLevel + 1);
+                this.WriteText(builder, innerEntry, indentLevel + 1);
             }
         }
 

@@ -67,20 +67,20 @@ namespace Lorvirix.Platform.Windows
 		/// </summary>
 		/// <param name="handle">Der Schlüsselhandle.</param>
 		/// <param name="subKeyName">Der Name des zu löschenden Unterschlüssels.</param>
-		/// <param name="desiredAcess">Die gewünschten Zugriffsrechte.</param>
+		/// <param name="desiredAccess">Die gewünschten Zugriffsrechte.</param>
 		/// <returns>True, wenn der Unterschlüssel gelöscht werden konnte.</returns>
-		public static bool DeleteRegistryKey(SafeRegistryHandle handle, string subKeyName, int desiredAcess)
+		public static bool DeleteRegistryKey(SafeRegistryHandle handle, string subKeyName, int desiredAccess)
 		{
 			int code = 0;
 			try
 			{
 				// RegDeleteKeyEx takes the WOW64 view flags in the access mask and is not exported
 				// on older Windows versions.
-				code = Win32Api.RegDeleteKeyEx(handle, subKeyName, desiredAcess, 0);
+				code = Win32Api.RegDeleteKeyEx(handle, subKeyName, desiredAccess, 0);
 			}
 			catch (EntryPointNotFoundException)
 			{
-				// The fallback ignores desiredAcess and deletes in the default registry view.
+				// The fallback ignores desiredAccess and deletes in the default registry view.
 				code = Win32Api.RegDeleteKey(handle, subKeyName);
 			}
 
